@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class BoundsSpawner : MonoBehaviour {
+    public Transform m_spawn;
+    public Bounds m_bounds;
+    public float m_delay;
+    private float m_nextSpawn;
+    public float m_randomize = 1;
+
+    private void Start(){
+    }
+    
+    private void Update(){
+        if (Time.time > m_nextSpawn){
+            // Next spawn time. With delay 2 and randomize 1 the added term is 2 + [0,1) - 2, so
+            // spawns repeat roughly every 0 to 1 seconds.
+            m_nextSpawn = Time.time + m_delay + Random.value*(m_randomize*m_delay)/2 - m_randomize*m_delay;
+            var go = Instantiate(m_spawn) as Transform;
+            go.parent = transform;
+            go.position = transform.position + GetRandomPointInBounds();
+        }
+    }
+    
+    Vector3 GetRandomPointInBounds(){
+        // Picks each axis in [-size, +size) around the centre, twice the extent of the gizmo drawn
+        // below.
+        return m_bounds.center + new Vector3(m_bounds.size.x * Random.value, m_bounds.size.y * Random.value, m_bounds.size.z * Random.value) * 2 - m_bounds.size;
+    }
+
+    private void OnDrawGizmos(){
+        Gizmos.color = Color.green;
+        Gizmos.DrawWireCube(transform.position + m_bounds.center, m_bounds.size);
+    }
+}
