@@ -75,10 +75,7 @@ public abstract class BaseScreen : GameComponent
 		mMainPanel = GetComponent<dfPanel>();
 	}
 	
-	/// <summary>
-	/// The name Destroy is not a Unity message, so nothing shown here calls this.
-	/// </summary>
-	void Destroy()
+	void OnDestroy()
 	{
 		mScreens.Remove(this);
 	}

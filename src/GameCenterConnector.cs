@@ -125,6 +125,9 @@ public class GameCenterConnector : GameComponent {
  	}
 
 	void UnlockLevelAchievements () {
+		foreach (string achievement in BuildAchievementsFromSaveGame(GSaveGames.CurrentSaveGame)) {
+			GameCenterManager.reportAchievement(achievement, 100f);
+		}
 	}
 
 	List<string> BuildAchievementsFromSaveGame (SaveGameEntry _saveGame) {

@@ -47,6 +47,7 @@ public class GameLogic : GameComponent {
             catch {
                 Debug.LogError("HeyZap Error");
             }
+            Game.instance.m_gameCenter.OnLevelLoaded();
         }
         
     }
@@ -77,6 +78,7 @@ public class GameLogic : GameComponent {
         GLicense.OnGameStateChange(oldState, currentGameState);
         GSaveGames.OnGameStateChange(oldState, currentGameState);
         GHeyZap.OnGameStateChange(oldState, currentGameState);
+        Game.instance.m_gameCenter.OnGameStateChange(oldState, currentGameState);
         BaseScreen.OnGameStateChange(oldState, currentGameState);
 
         if (currentGameState == EGameState.MainMenu || currentGameState == EGameState.SaveGameSelect || currentGameState == EGameState.LevelSelect) {

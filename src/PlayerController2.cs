@@ -12,6 +12,7 @@ public class PlayerController2 : GameComponent {
     }
 
     public string jumpKeyMapping = "Jump";
+    public bool handleDesktopInput = true;
     public bool m_enabled = true;
     public AudioSource m_hitAudio;
     public float m_maxHitAudioVolume = 1.0f;

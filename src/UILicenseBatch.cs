@@ -3,6 +3,8 @@ using System;
 
 public class UILicenseBatch : GameComponent
 {
+    public const string kStoreUrl = "market://details?id=com.nornevex.Marbelous";
+
     public Texture2D m_freeBatch;
     public float m_timeOut = 10f;
 
@@ -47,7 +49,7 @@ public class UILicenseBatch : GameComponent
                 // its y value, so only a triangular part of the rectangle responds.
                 if (_ti.ScreenPosition.x - GetRect().x > _ti.ScreenPosition.y)
                 {
-                    Application.OpenURL("market://details?id=com.nornevex.Marbelous");
+                    Application.OpenURL(kStoreUrl);
                 }
             }
         }

@@ -115,6 +115,7 @@ public class UISelectEpisodeScreen : BaseScreen
 				{
 					if (mLevelButtons[btnId].BackgroundSprite == mBlockedSprite )
 					{
+						gameObject.AddComponent<UIBuyFullVersionPopup>();
 					}
 					else
 					{

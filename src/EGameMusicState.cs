@@ -1,0 +1,9 @@
+/// <summary>
+/// The music that GameMusic plays.
+/// </summary>
+public enum EGameMusicState {
+	defaultGamePlay,
+	mainMenu,
+	pauseMenu,
+	storyTelling
+}

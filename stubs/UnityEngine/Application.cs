@@ -1,0 +1,135 @@
+// Stand-in for the UnityEngine API (engine stand-in): Application, Time, Screen, QualitySettings and their enums.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine {
+	public enum RuntimePlatform {
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
+		WindowsEditor = 7, IPhonePlayer = 8, PS3 = 9, XBOX360 = 10, Android = 11, NaCl = 12, LinuxPlayer = 13, FlashPlayer = 15
+	}
+
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+
+	public static class Application {
+		internal static int s_loadedLevel;
+		internal static string s_loadedLevelName = "";
+		static RuntimePlatform s_platform = RuntimePlatform.LinuxPlayer;
+
+		/// Stand-in only: every address passed to OpenURL.
+		public static List<string> OpenedUrls = new List<string>();
+
+		public static int loadedLevel { get { return s_loadedLevel; } }
+		public static string loadedLevelName { get { return s_loadedLevelName; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static RuntimePlatform platform { get { return s_platform; } }
+		/// Stand-in only: the platform the game believes it runs on.
+		public static void SetPlatform(RuntimePlatform platform) { s_platform = platform; }
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+		/// The folder named by the environment variable GAME_DATA_DIR, else "game-data" in the current directory.
+		public static string persistentDataPath {
+			get {
+				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+				return string.IsNullOrEmpty(dir) ? Path.Combine(Directory.GetCurrentDirectory(), "game-data") : dir;
+			}
+		}
+
+		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
+		public static void LoadLevel(string name) {
+			int index = Engine.SceneIndex(name);
+			if (index < 0) Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+			else Engine.RequestLoad(index);
+		}
+
+		public static void OpenURL(string url) {
+			OpenedUrls.Add(url);
+			Console.WriteLine("OpenURL: " + url);
+		}
+
+		public static void Quit() {
+			Engine.QuitRequested = true;
+			Console.WriteLine("Quit");
+		}
+
+		internal static void EngineReset() {
+			s_loadedLevel = 0;
+			s_loadedLevelName = "";
+			s_platform = RuntimePlatform.LinuxPlayer;
+			OpenedUrls.Clear();
+		}
+	}
+
+	public static class Time {
+		static float s_time, s_deltaTime = Engine.kFrameTime, s_realtime;
+		static int s_frameCount;
+		internal static bool s_inFixed;
+
+		public static float time { get { return s_time; } }
+		public static float deltaTime { get { return s_inFixed ? fixedDeltaTime : s_deltaTime; } }
+		public static float fixedDeltaTime { get { return Engine.kFrameTime; } }
+		public static float realtimeSinceStartup { get { return s_realtime; } }
+		public static float timeScale = 1f;
+		public static int frameCount { get { return s_frameCount; } }
+
+		internal static void EngineAdvance() {
+			s_frameCount++;
+			s_deltaTime = Engine.kFrameTime * timeScale;
+			s_time += s_deltaTime;
+			s_realtime += Engine.kFrameTime;
+		}
+		internal static void EngineReset() {
+			s_time = s_realtime = 0f;
+			s_deltaTime = Engine.kFrameTime;
+			s_frameCount = 0;
+			s_inFixed = false;
+			timeScale = 1f;
+		}
+	}
+
+	public static class Screen {
+		static int s_width = 1280, s_height = 720;
+
+		public static int width { get { return s_width; } }
+		public static int height { get { return s_height; } }
+		public static float dpi { get { return 0f; } }
+		public static bool fullScreen;
+		public static bool showCursor = true;
+		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
+
+		public static void SetResolution(int width, int height, bool fullscreen) {
+			s_width = width;
+			s_height = height;
+			fullScreen = fullscreen;
+		}
+		/// Stand-in only: the host's window size.
+		public static void SetSize(int width, int height) { s_width = width; s_height = height; }
+
+		internal static void EngineReset() {
+			s_width = 1280;
+			s_height = 720;
+			fullScreen = false;
+			showCursor = true;
+			orientation = ScreenOrientation.LandscapeLeft;
+			autorotateToPortrait = autorotateToPortraitUpsideDown = false;
+			autorotateToLandscapeLeft = autorotateToLandscapeRight = true;
+		}
+	}
+
+	public static class QualitySettings {
+		static readonly string[] s_names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+		const int kDefaultLevel = 3;
+		static int s_level = kDefaultLevel;
+
+		public static string[] names { get { return (string[])s_names.Clone(); } }
+		public static int GetQualityLevel() { return s_level; }
+		public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_level = Math.Max(0, Math.Min(index, s_names.Length - 1)); }
+
+		internal static void EngineReset() { s_level = kDefaultLevel; }
+	}
+}

@@ -1,0 +1,90 @@
+// Stand-in for the UnityEngine API (engine stand-in): Bounds, an axis-aligned box given by its center and extents.
+using System;
+using System.Globalization;
+
+namespace UnityEngine {
+	public struct Bounds {
+		Vector3 m_center;
+		Vector3 m_extents;
+
+		public Bounds(Vector3 center, Vector3 size) {
+			m_center = center;
+			m_extents = size * 0.5f;
+		}
+
+		public Vector3 center { get { return m_center; } set { m_center = value; } }
+		public Vector3 extents { get { return m_extents; } set { m_extents = value; } }
+		public Vector3 size { get { return m_extents * 2f; } set { m_extents = value * 0.5f; } }
+		public Vector3 min { get { return m_center - m_extents; } set { SetMinMax(value, max); } }
+		public Vector3 max { get { return m_center + m_extents; } set { SetMinMax(min, value); } }
+
+		public void SetMinMax(Vector3 min, Vector3 max) {
+			m_extents = (max - min) * 0.5f;
+			m_center = min + m_extents;
+		}
+
+		// Points on the faces count as inside.
+		public bool Contains(Vector3 point) {
+			Vector3 lo = min;
+			Vector3 hi = max;
+			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+		}
+
+		public void Encapsulate(Vector3 point) {
+			Vector3 lo = min;
+			Vector3 hi = max;
+			SetMinMax(new Vector3(Math.Min(lo.x, point.x), Math.Min(lo.y, point.y), Math.Min(lo.z, point.z)),
+				new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
+		}
+
+		public void Encapsulate(Bounds bounds) {
+			Encapsulate(bounds.min);
+			Encapsulate(bounds.max);
+		}
+
+		// Slab test: true when the ray meets the box; distance is where it enters (0 when it starts inside).
+		public bool IntersectRay(Ray ray, out float distance) {
+			float tMin = float.NegativeInfinity;
+			float tMax = float.PositiveInfinity;
+			Vector3 lo = min;
+			Vector3 hi = max;
+			for (int i = 0; i < 3; i++) {
+				float o = ray.origin[i];
+				float d = ray.direction[i];
+				if (Math.Abs(d) < 1e-12f) {
+					if (o < lo[i] || o > hi[i]) {
+						distance = 0f;
+						return false;
+					}
+					continue;
+				}
+				float t1 = (lo[i] - o) / d;
+				float t2 = (hi[i] - o) / d;
+				if (t1 > t2) {
+					float t = t1; t1 = t2; t2 = t;
+				}
+				tMin = Math.Max(tMin, t1);
+				tMax = Math.Min(tMax, t2);
+				if (tMin > tMax) {
+					distance = 0f;
+					return false;
+				}
+			}
+			if (tMax < 0f) {
+				distance = 0f;
+				return false;
+			}
+			distance = Math.Max(tMin, 0f);
+			return true;
+		}
+
+		public bool IntersectRay(Ray ray) {
+			float distance;
+			return IntersectRay(ray, out distance);
+		}
+
+		public override string ToString() {
+			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_center, m_extents);
+		}
+	}
+}
