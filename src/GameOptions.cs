@@ -17,14 +17,12 @@ public class GameOptions : GameComponent {
 	bool m_optionsDialogVisible;
 
 	/// <summary>
-	/// Whether the options dialog is open. Opening it sets the shared pause flag and closing it clears it; every set
-	/// fires OnOptionDialogToggled.
+	/// Whether the options dialog is open; every set fires OnOptionDialogToggled.
 	/// </summary>
 	public bool IsOptionsDialogVisible {
 		get { return m_optionsDialogVisible; }
 		set {
 			m_optionsDialogVisible = value;
-			IsPaused = value;
 			if (OnOptionDialogToggled != null) {
 				OnOptionDialogToggled();
 			}

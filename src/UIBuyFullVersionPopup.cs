@@ -10,17 +10,23 @@ public class UIBuyFullVersionPopup : GameComponent {
 	const string kBuyKey = "BUY_Buy";
 	const string kCloseKey = "BUY_Close";
 
+	bool m_closed;
+
 	void Awake() {
 		// One popup at a time: another tap on a blocked level while one is open adds no second.
 		foreach (UIBuyFullVersionPopup popup in GetComponents<UIBuyFullVersionPopup>()) {
 			if (popup != this) {
-				Destroy(this);
+				Close();
 				return;
 			}
 		}
 	}
 
 	void OnGUI() {
+		if (m_closed) {
+			return;
+		}
+
 		float width = Screen.width / 2;
 		float height = Screen.height / 2;
 		Rect box = new Rect((Screen.width - width) / 2, (Screen.height - height) / 2, width, height);
@@ -33,10 +39,18 @@ public class UIBuyFullVersionPopup : GameComponent {
 
 		if (GUI.Button(new Rect(box.x + 20, buttonY, buttonWidth, buttonHeight), GLoca.GetText(kBuyKey))) {
 			Application.OpenURL(UILicenseBatch.kStoreUrl);
-			Destroy(this);
+			Close();
 		}
 		if (GUI.Button(new Rect(box.x + 40 + buttonWidth, buttonY, buttonWidth, buttonHeight), GLoca.GetText(kCloseKey))) {
-			Destroy(this);
+			Close();
 		}
+	}
+
+	/// <summary>
+	/// Removes the component; it draws nothing more, also in the rest of this frame.
+	/// </summary>
+	void Close() {
+		m_closed = true;
+		Destroy(this);
 	}
 }

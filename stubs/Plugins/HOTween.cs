@@ -93,11 +93,6 @@ namespace Holoville.HOTween {
 
 		static void Advance(float p_dt) {
 			foreach (Tween tween in s_tweens.ToArray()) {
-				UnityEngine.Object unityTarget = tween.m_target as UnityEngine.Object;
-				if (!ReferenceEquals(unityTarget, null) && unityTarget == null) {
-					s_tweens.Remove(tween);
-					continue;
-				}
 				tween.m_elapsed += p_dt;
 				// A hair of tolerance, so 30 frames of 1/60 s finish a 0.5 s tween despite float rounding.
 				bool done = tween.m_elapsed >= tween.m_duration - 0.0001f;

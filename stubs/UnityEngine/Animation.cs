@@ -1,5 +1,5 @@
 // Stand-in for the UnityEngine API (engine stand-in): the legacy Animation component, its states and clips.
-// No pose is sampled: each state keeps its time, speed and wrap mode, advances once a frame, stops at its end
+// Only the scale curves of a clip are sampled (SetCurve): each state keeps its time, speed and wrap mode, advances once a frame, stops at its end
 // when it plays once, and sends the clip's animation events to the object as it passes them.
 using System;
 using System.Collections;
@@ -40,6 +40,14 @@ namespace UnityEngine {
 		}
 
 		internal List<AnimationEvent> Events { get { return m_events; } }
+
+		// The clip's curves; this stand-in samples those of the animated object's own Transform
+		// ("localScale.x", ".y", ".z").
+		internal List<KeyValuePair<string, AnimationCurve>> Curves = new List<KeyValuePair<string, AnimationCurve>>();
+
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) {
+			Curves.Add(new KeyValuePair<string, AnimationCurve>(propertyName, curve));
+		}
 	}
 
 	public class AnimationState {
@@ -207,10 +215,19 @@ namespace UnityEngine {
 					to = s.speed > 0f ? s.length : 0f;
 				}
 				SendEvents(s, from, to, mode == WrapMode.Loop || mode == WrapMode.PingPong);
+				Sample(s, Math.Max(0f, Math.Min(to, s.length)));
 				// An event may have played or stopped the state meanwhile.
 				if (ended && s.enabled && s.time == after) {
 					StopState(s);
 				}
+			}
+		}
+
+		void Sample(AnimationState s, float t) {
+			foreach (KeyValuePair<string, AnimationCurve> c in s.clip.Curves) {
+				Vector3 scale = transform.localScale;
+				scale["xyz".IndexOf(c.Key[c.Key.Length - 1])] = c.Value.Evaluate(t);
+				transform.localScale = scale;
 			}
 		}
 

@@ -23,10 +23,10 @@ namespace UnityEngine {
 			m_outTangent = outTangent;
 		}
 
-		public float time { get { return m_time; } set { m_time = value; } }
-		public float value { get { return m_value; } set { m_value = value; } }
-		public float inTangent { get { return m_inTangent; } set { m_inTangent = value; } }
-		public float outTangent { get { return m_outTangent; } set { m_outTangent = value; } }
+		public float time { get { return m_time; } }
+		public float value { get { return m_value; } }
+		public float inTangent { get { return m_inTangent; } }
+		public float outTangent { get { return m_outTangent; } }
 	}
 
 	public class AnimationCurve {
@@ -34,10 +34,6 @@ namespace UnityEngine {
 
 		public AnimationCurve(params Keyframe[] keys) {
 			this.keys = keys;
-		}
-
-		public AnimationCurve() {
-			m_keys = new Keyframe[0];
 		}
 
 		// A copy of the keys, sorted by time.
@@ -48,10 +44,6 @@ namespace UnityEngine {
 				Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time));
 			}
 		}
-
-		public int length { get { return m_keys.Length; } }
-
-		public Keyframe this[int index] { get { return m_keys[index]; } }
 
 		public float Evaluate(float time) {
 			if (m_keys.Length == 0) {
@@ -86,17 +78,6 @@ namespace UnityEngine {
 			float h01 = -2f * t3 + 3f * t2;
 			float h11 = t3 - t2;
 			return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
-		}
-
-		// A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			float tangent = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-		}
-
-		// An S-curve from (timeStart, valueStart) to (timeEnd, valueEnd), flat at both ends.
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 	}
 }

@@ -64,25 +64,26 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		static float s_time, s_deltaTime = Engine.kFrameTime, s_realtime;
+		static double s_time, s_realtime;
+		static float s_deltaTime = Engine.kFrameTime;
 		static int s_frameCount;
 		internal static bool s_inFixed;
 
-		public static float time { get { return s_time; } }
+		public static float time { get { return (float)s_time; } }
 		public static float deltaTime { get { return s_inFixed ? fixedDeltaTime : s_deltaTime; } }
 		public static float fixedDeltaTime { get { return Engine.kFrameTime; } }
-		public static float realtimeSinceStartup { get { return s_realtime; } }
+		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
 		public static float timeScale = 1f;
 		public static int frameCount { get { return s_frameCount; } }
 
 		internal static void EngineAdvance() {
 			s_frameCount++;
 			s_deltaTime = Engine.kFrameTime * timeScale;
-			s_time += s_deltaTime;
-			s_realtime += Engine.kFrameTime;
+			s_time += 1.0 / 60 * timeScale;
+			s_realtime += 1.0 / 60;
 		}
 		internal static void EngineReset() {
-			s_time = s_realtime = 0f;
+			s_time = s_realtime = 0;
 			s_deltaTime = Engine.kFrameTime;
 			s_frameCount = 0;
 			s_inFixed = false;
@@ -96,7 +97,6 @@ namespace UnityEngine {
 		public static int width { get { return s_width; } }
 		public static int height { get { return s_height; } }
 		public static float dpi { get { return 0f; } }
-		public static bool fullScreen;
 		public static bool showCursor = true;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
@@ -104,7 +104,6 @@ namespace UnityEngine {
 		public static void SetResolution(int width, int height, bool fullscreen) {
 			s_width = width;
 			s_height = height;
-			fullScreen = fullscreen;
 		}
 		/// Stand-in only: the host's window size.
 		public static void SetSize(int width, int height) { s_width = width; s_height = height; }
@@ -112,7 +111,6 @@ namespace UnityEngine {
 		internal static void EngineReset() {
 			s_width = 1280;
 			s_height = 720;
-			fullScreen = false;
 			showCursor = true;
 			orientation = ScreenOrientation.LandscapeLeft;
 			autorotateToPortrait = autorotateToPortraitUpsideDown = false;

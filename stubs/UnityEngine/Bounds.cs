@@ -15,10 +15,10 @@ namespace UnityEngine {
 		public Vector3 center { get { return m_center; } set { m_center = value; } }
 		public Vector3 extents { get { return m_extents; } set { m_extents = value; } }
 		public Vector3 size { get { return m_extents * 2f; } set { m_extents = value * 0.5f; } }
-		public Vector3 min { get { return m_center - m_extents; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return m_center + m_extents; } set { SetMinMax(min, value); } }
+		public Vector3 min { get { return m_center - m_extents; } }
+		public Vector3 max { get { return m_center + m_extents; } }
 
-		public void SetMinMax(Vector3 min, Vector3 max) {
+		void SetMinMax(Vector3 min, Vector3 max) {
 			m_extents = (max - min) * 0.5f;
 			m_center = min + m_extents;
 		}
@@ -40,47 +40,6 @@ namespace UnityEngine {
 		public void Encapsulate(Bounds bounds) {
 			Encapsulate(bounds.min);
 			Encapsulate(bounds.max);
-		}
-
-		// Slab test: true when the ray meets the box; distance is where it enters (0 when it starts inside).
-		public bool IntersectRay(Ray ray, out float distance) {
-			float tMin = float.NegativeInfinity;
-			float tMax = float.PositiveInfinity;
-			Vector3 lo = min;
-			Vector3 hi = max;
-			for (int i = 0; i < 3; i++) {
-				float o = ray.origin[i];
-				float d = ray.direction[i];
-				if (Math.Abs(d) < 1e-12f) {
-					if (o < lo[i] || o > hi[i]) {
-						distance = 0f;
-						return false;
-					}
-					continue;
-				}
-				float t1 = (lo[i] - o) / d;
-				float t2 = (hi[i] - o) / d;
-				if (t1 > t2) {
-					float t = t1; t1 = t2; t2 = t;
-				}
-				tMin = Math.Max(tMin, t1);
-				tMax = Math.Min(tMax, t2);
-				if (tMin > tMax) {
-					distance = 0f;
-					return false;
-				}
-			}
-			if (tMax < 0f) {
-				distance = 0f;
-				return false;
-			}
-			distance = Math.Max(tMin, 0f);
-			return true;
-		}
-
-		public bool IntersectRay(Ray ray) {
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		public override string ToString() {

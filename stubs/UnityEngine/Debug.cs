@@ -8,22 +8,16 @@ namespace UnityEngine {
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("WARNING: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("ERROR: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void Break() {}
 		public static void DebugBreak() {}
-		public static void DrawLine(Vector3 start, Vector3 end) {}
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) {}
 		public static void DrawRay(Vector3 start, Vector3 dir) {}
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) {}
 	}
 
 	public static class Gizmos {
 		public static Color color;
 		public static void DrawLine(Vector3 from, Vector3 to) {}
 		public static void DrawRay(Ray r) {}
-		public static void DrawRay(Vector3 from, Vector3 direction) {}
 		public static void DrawCube(Vector3 center, Vector3 size) {}
 		public static void DrawWireCube(Vector3 center, Vector3 size) {}
 		public static void DrawSphere(Vector3 center, float radius) {}
@@ -33,15 +27,13 @@ namespace UnityEngine {
 	public static class Random {
 		const int kDefaultSeed = 1;
 		static System.Random s_random = new System.Random(kDefaultSeed);
-		static int s_seed = kDefaultSeed;
 
-		public static int seed { get { return s_seed; } set { s_seed = value; s_random = new System.Random(value); } }
 		/// 0 to 1, both included.
 		public static float value { get { return (float)(s_random.Next(0, 16777217) / 16777216.0); } }
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 		/// min included, max excluded (min when max <= min).
 		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
 
-		internal static void EngineReset() { seed = kDefaultSeed; }
+		internal static void EngineReset() { s_random = new System.Random(kDefaultSeed); }
 	}
 }

@@ -145,8 +145,7 @@ namespace UnityEngine {
 			ordered.Sort((a, b) => a.m_guiDepth != b.m_guiDepth ? b.m_guiDepth.CompareTo(a.m_guiDepth) : list.IndexOf(a).CompareTo(list.IndexOf(b)));
 			foreach (MonoBehaviour mb in ordered) {
 				if (!Runs(mb)) continue;
-				GUI.EngineBeginOnGUI();
-				GUI.depth = mb.m_guiDepth;
+				GUI.EngineBeginOnGUI(mb.m_guiDepth);
 				Send(mb, "OnGUI", null);
 				mb.m_guiDepth = GUI.depth;
 			}

@@ -35,7 +35,6 @@ namespace UnityEngine {
 		public Transform transform { get { return m_transform; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_tag; } set { m_tag = value; } }
-		public bool CompareTag(string tag) { return m_tag == tag; }
 
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy {
@@ -104,11 +103,6 @@ namespace UnityEngine {
 				if (!c.m_destroyed && Engine.Send(c, methodName, value)) received = true;
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public static GameObject Find(string name) {
-			foreach (GameObject g in Engine.s_objects) if (!g.m_destroyed && g.m_name == name && g.activeInHierarchy) return g;
-			return null;
 		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }

@@ -7,18 +7,6 @@ namespace UnityEngine {
 			"StaticGeometry", "PlayerIgnore"
 		};
 
-		int m_mask;
-
-		public int value { get { return m_mask; } set { m_mask = value; } }
-
-		public static implicit operator int(LayerMask mask) { return mask.m_mask; }
-
-		public static implicit operator LayerMask(int intVal) {
-			LayerMask mask = new LayerMask();
-			mask.m_mask = intVal;
-			return mask;
-		}
-
 		// The layer index of a layer name, -1 when no layer has that name.
 		public static int NameToLayer(string layerName) {
 			if (string.IsNullOrEmpty(layerName)) {
@@ -30,13 +18,6 @@ namespace UnityEngine {
 				}
 			}
 			return -1;
-		}
-
-		public static string LayerToName(int layer) {
-			if (layer < 0 || layer >= s_layerNames.Length) {
-				return "";
-			}
-			return s_layerNames[layer];
 		}
 	}
 }

@@ -46,7 +46,6 @@ namespace UnityEngine {
 
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 		public static Object[] FindObjectsOfType(Type type) {
 			List<Object> found = new List<Object>();
 			foreach (GameObject g in Engine.s_objects) {

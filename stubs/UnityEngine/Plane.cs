@@ -9,13 +9,6 @@ namespace UnityEngine {
 			m_distance = -Vector3.Dot(m_normal, inPoint);
 		}
 
-		public Vector3 normal { get { return m_normal; } set { m_normal = value; } }
-		public float distance { get { return m_distance; } set { m_distance = value; } }
-
-		public float GetDistanceToPoint(Vector3 point) {
-			return Vector3.Dot(m_normal, point) + m_distance;
-		}
-
 		// enter is the distance along the ray to the plane (0 when parallel); true only in front of the origin.
 		public bool Raycast(Ray ray, out float enter) {
 			float vdot = Vector3.Dot(ray.direction, m_normal);

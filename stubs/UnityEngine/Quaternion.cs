@@ -19,7 +19,7 @@ namespace UnityEngine {
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-		public static float Dot(Quaternion a, Quaternion b) {
+		static float Dot(Quaternion a, Quaternion b) {
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		}
 
@@ -69,9 +69,6 @@ namespace UnityEngine {
 					ez = (float)Math.Atan2(m10, m11) * Mathf.Rad2Deg;
 				}
 				return new Vector3(To360(ex), To360(ey), To360(ez));
-			}
-			set {
-				this = Euler(value);
 			}
 		}
 
@@ -127,7 +124,7 @@ namespace UnityEngine {
 		}
 
 		// The quaternion of the rotation matrix with columns r, u, f.
-		internal static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f) {
+		static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f) {
 			float m00 = r.x, m01 = u.x, m02 = f.x;
 			float m10 = r.y, m11 = u.y, m12 = f.y;
 			float m20 = r.z, m21 = u.z, m22 = f.z;
@@ -180,12 +177,6 @@ namespace UnityEngine {
 			return Normalized(new Quaternion(a.x * k + b.x * t, a.y * k + b.y * t, a.z * k + b.z * t, a.w * k + b.w * t));
 		}
 
-		// The angle in degrees between two rotations.
-		public static float Angle(Quaternion a, Quaternion b) {
-			float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-		}
-
 		public static Quaternion Inverse(Quaternion rotation) {
 			float n = Dot(rotation, rotation);
 			if (n < Mathf.Epsilon) {
@@ -212,22 +203,6 @@ namespace UnityEngine {
 				(1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
 				(xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
 				(xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
-		}
-
-		// Equal when the rotations are (almost) the same.
-		public static bool operator ==(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) > 0.999999f; }
-		public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
-		public override bool Equals(object other) {
-			if (!(other is Quaternion)) {
-				return false;
-			}
-			Quaternion q = (Quaternion)other;
-			return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		}
-
-		public override int GetHashCode() {
-			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
 		}
 
 		public override string ToString() {

@@ -1,9 +1,8 @@
 // Stand-in for the UnityEngine API (engine stand-in): Transform, the position, rotation and scale of a GameObject in its hierarchy.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public sealed class Transform : Component, IEnumerable {
+	public sealed class Transform : Component {
 		internal Vector3 m_localPosition = Vector3.zero;
 		internal Quaternion m_localRotation = Quaternion.identity;
 		internal Vector3 m_localScale = Vector3.one;
@@ -51,7 +50,6 @@ namespace UnityEngine {
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) {
@@ -106,20 +104,7 @@ namespace UnityEngine {
 			}
 			Engine.RefreshSubtree(m_gameObject);
 		}
-		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
-		public Transform Find(string name) {
-			Transform t = this;
-			foreach (string part in name.Split('/')) {
-				Transform next = null;
-				foreach (Transform c in t.m_children) if (c.m_gameObject.m_name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
-		}
-		public void DetachChildren() { foreach (Transform c in m_children.ToArray()) c.parent = null; }
-		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 	}
 }

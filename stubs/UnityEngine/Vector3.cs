@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine {
 	public struct Vector3 {
-		public const float kEpsilon = 1e-5f;
+		const float kEpsilon = 1e-5f;
 
 		public float x;
 		public float y;
@@ -48,15 +48,10 @@ namespace UnityEngine {
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize(this); } }
-
-		public void Normalize() {
-			this = Normalize(this);
-		}
 
 		public static Vector3 Normalize(Vector3 value) {
 			float mag = value.magnitude;

@@ -17,7 +17,6 @@ namespace UnityEngine {
 		Dictionary<string, string> m_headers = new Dictionary<string, string>();
 
 		public WWW(string url) {
-			this.url = url;
 			m_task = Task.Run(() => Fetch(url));
 		}
 
@@ -39,7 +38,6 @@ namespace UnityEngine {
 			m_done = true;
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return m_done; } }
 		/// null while loading and on success.
 		public string error { get { return m_done ? m_error : null; } }
