@@ -55,6 +55,7 @@ public class GameMusic : LevelMusic {
 			m_enabled = GOptions.IsMusicOn;
 			if(GOptions.IsMusicOn)
 			{
+				m_currentActiveClip = null;
 				PlayClip(GetClipForState(m_state));
 			}
 			else

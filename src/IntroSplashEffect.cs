@@ -28,9 +28,7 @@ public class IntroSplashEffect : MonoBehaviour {
 		// The effect starts m_timeOffset seconds after Start.
 		if(Time.time > m_timeOffset + m_startTime)
 		{
-			// Time.time minus m_timeOffset, clamped to 1. With offset 37 and speed 2, at 37.25 the
-			// scale is 0.1 + 0.9 * 0.5 = 0.55.
-			scaleFrag = Mathf.Lerp(0.1f,1f,(Time.time - m_timeOffset) * m_scaleSpeed);
+			scaleFrag = Mathf.Lerp(0.1f,1f,(Time.time - m_startTime - m_timeOffset) * m_scaleSpeed);
 			
 			m_guiScale = Vector3.one * scaleFrag;
 			

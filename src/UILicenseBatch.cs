@@ -29,6 +29,10 @@ public class UILicenseBatch : GameComponent
         UpdateHideFlag();
 
     }
+    void OnApplicationPause(bool _value)
+    {
+        OnPauseGame(_value);
+    }
     void OnLevelWasLoaded(int _idx)
     {
         UpdateHideFlag();
@@ -85,7 +89,7 @@ public class UILicenseBatch : GameComponent
         // The badge is hidden on the last level and while either pause source is active.
         m_hide = false;
 
-        if (GLevels.CurrentLevelIdx == GLevels.GetMaxLevelIdx())
+        if (GLevels.CurrentLevelIdx == GLevels.GetMaxLevelIdx() - 1)
         {
             m_hide = true;
         }

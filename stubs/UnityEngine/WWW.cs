@@ -1,6 +1,7 @@
 // Stand-in for the UnityEngine API (engine stand-in): WWW, a real HTTP GET through System.Net.Http (HTTP_PROXY applies).
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -8,7 +9,6 @@ using System.Threading.Tasks;
 
 namespace UnityEngine {
 	public sealed class WWW : IDisposable {
-		static readonly HttpClient s_client = new HttpClient();
 		readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
 		readonly Task m_task;
 		volatile bool m_done;
@@ -21,8 +21,13 @@ namespace UnityEngine {
 		}
 
 		async Task Fetch(string address) {
+			// HTTP_PROXY is read at each request: the default proxy of HttpClient is read once a process.
+			string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
 			try {
-				using (HttpResponseMessage response = await s_client.GetAsync(address, m_cancel.Token)) {
+				HttpClientHandler handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
+				if (handler.UseProxy) handler.Proxy = new WebProxy(proxy);
+				using (HttpClient client = new HttpClient(handler))
+				using (HttpResponseMessage response = await client.GetAsync(address, m_cancel.Token)) {
 					Dictionary<string, string> headers = new Dictionary<string, string>();
 					headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
 					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
