@@ -9,7 +9,7 @@ namespace GameTests {
 		}
 
 		[Fact]
-		public void MusicFollowsTheStateAndFadesOutWhenSwitchedOff() {
+		public void MusicFollowsTheStateFadesOutWhenSwitchedOffAndComesBackOn() {
 			using (GameRun run = new GameRun("wait 3")) {
 				Assert.Equal("MenuMusic", Channel().clip.name);
 				Assert.True(Channel().isPlaying);
@@ -30,6 +30,11 @@ namespace GameTests {
 				run.Do("click BackButton", "wait 1", "press Escape", "wait 2");
 				Assert.Equal(EGameState.LevelSelect, Game.instance.m_gameState.CurrentGameState);
 				Assert.False(Channel().isPlaying);
+
+				// On again: the state's clip starts.
+				run.Do("click ShowSettingsButton2", "wait 1", "click MusicValue", "wait 0.5");
+				Assert.Equal("MenuMusic", Channel().clip.name);
+				Assert.True(Channel().isPlaying);
 			}
 		}
 	}

@@ -92,16 +92,19 @@ namespace GameTests {
 		}
 
 		[Fact]
-		public void ApplicationPauseShowsThePauseTextAndStopsThePlayTime() {
+		public void ApplicationPauseShowsThePauseTextHidesTheBadgeAndStopsThePlayTime() {
 			using (GameRun run = new GameRun(ToLevel1)) {
 				// The level's play-time stopwatch (real time) is private to the save games.
 				StopWatch timer = (StopWatch)typeof(GameSaveGames).GetField("PlayTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.instance.m_gameSaveGames);
 				Assert.True(timer.IsRunning);
+				Assert.Contains("freeBatch", Seen(run));
 				run.Do("pause");
 				Assert.Contains("Paused. Tap to go on.", Seen(run));
+				Assert.DoesNotContain("freeBatch", Seen(run));
 				Assert.False(timer.IsRunning);
 				run.Do("resume");
 				Assert.DoesNotContain("Paused.", Seen(run));
+				Assert.Contains("freeBatch", Seen(run));
 				Assert.True(timer.IsRunning);
 			}
 		}
