@@ -55,8 +55,6 @@ public class TouchInformation {
 	/// </summary>
 	Vector2 m_velocity;
 
-	bool m_isDead;
-
 	public TouchInformation(int _id, int _fingerId, Vector2 _position, float _time) {
 		m_id = _id;
 		m_fingerId = _fingerId;
@@ -69,9 +67,7 @@ public class TouchInformation {
 	/// <summary>
 	/// True once the finger has left the screen.
 	/// </summary>
-	public bool IsDead {
-		get { return m_isDead; }
-	}
+	public bool IsDead { get; private set; }
 
 	/// <summary>
 	/// The current position in GUI coordinates (y from the top).
@@ -89,7 +85,7 @@ public class TouchInformation {
 	/// </summary>
 	public bool IsTap {
 		get {
-			return m_isDead && Duration <= kTapMaxTime
+			return IsDead && Duration <= kTapMaxTime
 				&& (m_endPosition - m_startPosition).magnitude <= kTapMaxDistance * UIHelpers.Dpi;
 		}
 	}
@@ -115,7 +111,7 @@ public class TouchInformation {
 			MoveTo(_position, _time, _deltaTime);
 		}
 		m_endTime = _time;
-		m_isDead = true;
+		IsDead = true;
 	}
 
 	/// <summary>

@@ -6,11 +6,6 @@ public delegate void MouseEventHandler(dfControl control, dfMouseEventArgs mouse
 public delegate void PropertyChangedEventHandler<T>(dfControl control, T value);
 
 public class dfMouseEventArgs {
-	public dfControl Source;
-
-	public dfMouseEventArgs(dfControl source) {
-		Source = source;
-	}
 }
 
 public class dfControl : MonoBehaviour {
@@ -20,13 +15,6 @@ public class dfControl : MonoBehaviour {
 
 	[SerializeField] protected float m_opacity = 1f;
 	[SerializeField] protected bool m_isVisible = true;
-	[SerializeField] protected bool m_isEnabled = true;
-	[SerializeField] protected bool m_isInteractive = true;
-	[SerializeField] protected int m_zOrder;
-	[SerializeField] protected int m_tabIndex;
-	[SerializeField] protected Vector3 m_relativePosition;
-	[SerializeField] protected float m_width = 100f;
-	[SerializeField] protected float m_height = 30f;
 
 	public float Opacity {
 		get { return m_opacity; }
@@ -52,40 +40,13 @@ public class dfControl : MonoBehaviour {
 		}
 	}
 
-	public bool IsEnabled {
-		get { return m_isEnabled; }
-		set { m_isEnabled = value; }
-	}
-
-	public bool IsInteractive {
-		get { return m_isInteractive; }
-		set { m_isInteractive = value; }
-	}
-
-	public int ZOrder {
-		get { return m_zOrder; }
-		set { m_zOrder = value; }
-	}
-
-	public int TabIndex {
-		get { return m_tabIndex; }
-		set { m_tabIndex = value; }
-	}
-
-	public Vector3 RelativePosition {
-		get { return m_relativePosition; }
-		set { m_relativePosition = value; }
-	}
-
-	public float Width {
-		get { return m_width; }
-		set { m_width = value; }
-	}
-
-	public float Height {
-		get { return m_height; }
-		set { m_height = value; }
-	}
+	public bool IsEnabled { get; set; } = true;
+	public bool IsInteractive { get; set; } = true;
+	public int ZOrder { get; set; }
+	public int TabIndex { get; set; }
+	public Vector3 RelativePosition { get; set; }
+	public float Width { get; set; } = 100f;
+	public float Height { get; set; } = 30f;
 
 	/// <summary>The dfGUIManager in this control's parents, or else any in the scene.</summary>
 	public dfGUIManager GUIManager {
@@ -103,12 +64,12 @@ public class dfControl : MonoBehaviour {
 	/// <summary>Raises Click as a user's click on this control would.</summary>
 	public void DoClick() {
 		if (Click != null) {
-			Click(this, new dfMouseEventArgs(this));
+			Click(this, new dfMouseEventArgs());
 		}
 	}
 
+	/// <summary>Takes the focus; nothing reads it here.</summary>
 	public void Focus() {
-		dfGUIManager.ActiveControl = this;
 	}
 
 	/// <summary>Asks for a redraw; nothing is drawn here.</summary>
@@ -144,45 +105,21 @@ public class dfControl : MonoBehaviour {
 }
 
 public class dfLabel : dfControl {
-	[SerializeField] protected string m_text = "";
-
-	public string Text {
-		get { return m_text; }
-		set { m_text = value; }
-	}
+	public string Text { get; set; } = "";
 }
 
 public class dfButton : dfControl {
-	[SerializeField] protected string m_text = "";
-	[SerializeField] protected string m_backgroundSprite = "";
-
-	public string Text {
-		get { return m_text; }
-		set { m_text = value; }
-	}
-
-	public string BackgroundSprite {
-		get { return m_backgroundSprite; }
-		set { m_backgroundSprite = value; }
-	}
+	public string Text { get; set; } = "";
+	public string BackgroundSprite { get; set; } = "";
 }
 
 public class dfSprite : dfControl {
-	[SerializeField] protected string m_spriteName = "";
-
-	public string SpriteName {
-		get { return m_spriteName; }
-		set { m_spriteName = value; }
-	}
+	public string SpriteName { get; set; } = "";
 }
 
 public class dfProgressBar : dfControl {
-	[SerializeField] protected float m_value;
-
-	public float Value {
-		get { return m_value; }
-		set { m_value = value; }
-	}
+	/// <summary>Also set by name by the tween stand-in.</summary>
+	public float Value { get; set; }
 }
 
 public class dfPanel : dfControl {
@@ -194,15 +131,7 @@ public class dfScrollPanel : dfControl {
 public class dfGUIManager : MonoBehaviour {
 	static List<dfControl> s_modalStack = new List<dfControl>();
 
-	/// <summary>The control that last took the focus.</summary>
-	public static dfControl ActiveControl;
-
-	[SerializeField] protected float m_uiScale = 1f;
-
-	public float UIScale {
-		get { return m_uiScale; }
-		set { m_uiScale = value; }
-	}
+	public float UIScale { get; } = 1f;
 
 	/// <summary>Screen pixels (origin bottom-left) to GUI coordinates (origin top-left).</summary>
 	public Vector2 ScreenToGui(Vector2 position) {

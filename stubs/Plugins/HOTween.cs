@@ -1,4 +1,4 @@
-// Stand-in for the HOTween tween library (Holoville.HOTween): HOTween.To tweens named properties/fields over game time, advanced from Engine.FrameHooks.
+// Stand-in for the HOTween tween library (Holoville.HOTween): HOTween.To tweens named float properties over game time, advanced from Engine.FrameHooks.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -21,7 +21,7 @@ namespace Holoville.HOTween {
 		internal EaseType m_ease;
 		internal TweenDelegate.TweenCallback m_onComplete;
 
-		/// <summary>Tweens the property or field named p_propName to p_endVal.</summary>
+		/// <summary>Tweens the float property named p_propName to p_endVal.</summary>
 		public TweenParms Prop(string p_propName, object p_endVal) {
 			m_props.Add(new KeyValuePair<string, object>(p_propName, p_endVal));
 			return this;
@@ -50,10 +50,8 @@ namespace Holoville.HOTween {
 
 		class Member {
 			public PropertyInfo m_property;
-			public FieldInfo m_field;
-			public Type m_type;
-			public float[] m_start;
-			public float[] m_end;
+			public float m_start;
+			public float m_end;
 		}
 
 		static readonly List<Tween> s_tweens = new List<Tween>();
@@ -75,17 +73,11 @@ namespace Holoville.HOTween {
 			foreach (KeyValuePair<string, object> prop in p_parms.m_props) {
 				Member m = new Member();
 				m.m_property = type.GetProperty(prop.Key, BindingFlags.Public | BindingFlags.Instance);
-				if (m.m_property != null) {
-					m.m_type = m.m_property.PropertyType;
-				} else {
-					m.m_field = type.GetField(prop.Key, BindingFlags.Public | BindingFlags.Instance);
-					if (m.m_field == null) {
-						throw new ArgumentException("HOTween: no property or field " + prop.Key + " on " + type.Name);
-					}
-					m.m_type = m.m_field.FieldType;
+				if (m.m_property == null) {
+					throw new ArgumentException("HOTween: no property " + prop.Key + " on " + type.Name);
 				}
-				m.m_start = ToFloats(m.m_property != null ? m.m_property.GetValue(p_target, null) : m.m_field.GetValue(p_target));
-				m.m_end = ToFloats(prop.Value);
+				m.m_start = Convert.ToSingle(m.m_property.GetValue(p_target, null));
+				m.m_end = Convert.ToSingle(prop.Value);
 				tween.m_members.Add(m);
 			}
 			s_tweens.Add(tween);
@@ -98,16 +90,7 @@ namespace Holoville.HOTween {
 				bool done = tween.m_elapsed >= tween.m_duration - 0.0001f;
 				float k = done ? 1f : Evaluate(tween.m_ease, tween.m_elapsed / tween.m_duration);
 				foreach (Member m in tween.m_members) {
-					float[] v = new float[m.m_start.Length];
-					for (int i = 0; i < v.Length; i++) {
-						v[i] = done ? m.m_end[i] : m.m_start[i] + (m.m_end[i] - m.m_start[i]) * k;
-					}
-					object value = FromFloats(v, m.m_type);
-					if (m.m_property != null) {
-						m.m_property.SetValue(tween.m_target, value, null);
-					} else {
-						m.m_field.SetValue(tween.m_target, value);
-					}
+					m.m_property.SetValue(tween.m_target, done ? m.m_end : m.m_start + (m.m_end - m.m_start) * k, null);
 				}
 				if (done) {
 					s_tweens.Remove(tween);
@@ -131,36 +114,5 @@ namespace Holoville.HOTween {
 			return t;
 		}
 
-		static float[] ToFloats(object v) {
-			if (v is Vector2) {
-				Vector2 a = (Vector2)v;
-				return new float[] { a.x, a.y };
-			}
-			if (v is Vector3) {
-				Vector3 b = (Vector3)v;
-				return new float[] { b.x, b.y, b.z };
-			}
-			if (v is Color) {
-				Color c = (Color)v;
-				return new float[] { c.r, c.g, c.b, c.a };
-			}
-			return new float[] { Convert.ToSingle(v) };
-		}
-
-		static object FromFloats(float[] v, Type p_type) {
-			if (p_type == typeof(Vector2)) {
-				return new Vector2(v[0], v[1]);
-			}
-			if (p_type == typeof(Vector3)) {
-				return new Vector3(v[0], v[1], v[2]);
-			}
-			if (p_type == typeof(Color)) {
-				return new Color(v[0], v[1], v[2], v[3]);
-			}
-			if (p_type == typeof(int)) {
-				return (int)Math.Round(v[0]);
-			}
-			return v[0];
-		}
 	}
 }

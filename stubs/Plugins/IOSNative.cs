@@ -1,4 +1,4 @@
-// Stand-in for the iOS native plugin (IOSNative, GameCenterManager, IOSRateUsPopUp): calls are printed and kept in Calls; the host answers the rate popup.
+// Stand-in for the iOS native plugin (IOSNative, GameCenterManager, IOSRateUsPopUp): calls are printed (the last two keep them in Calls); the host answers the rate popup.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,13 +20,10 @@ public class CEvent {
 public delegate void DataEventHandlerFunction(CEvent e);
 
 public class IOSNative : MonoBehaviour {
-	/// <summary>Every call made, as printed, e.g. "IOSNative.init(appId)".</summary>
-	public static List<string> Calls = new List<string>();
-
 	public string appId;
 
 	public void init() {
-		Record(Calls, "IOSNative.init(" + appId + ")");
+		Console.WriteLine("IOSNative.init(" + appId + ")");
 	}
 
 	internal static void Record(List<string> calls, string call) {

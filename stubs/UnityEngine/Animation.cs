@@ -9,7 +9,6 @@ namespace UnityEngine {
 	public enum WrapMode {
 		Default = 0,
 		Once = 1,
-		Clamp = 1,
 		Loop = 2,
 		PingPong = 4,
 		ClampForever = 8
@@ -22,24 +21,20 @@ namespace UnityEngine {
 	}
 
 	public class AnimationClip : Object {
-		float m_length;
-		WrapMode m_wrapMode = WrapMode.Default;
-		List<AnimationEvent> m_events = new List<AnimationEvent>();
-
 		// Stand-in: the host makes the clips a scene holds, with their length in seconds.
 		public AnimationClip(string name, float length) {
 			this.name = name;
-			m_length = length;
+			this.length = length;
 		}
 
-		public float length { get { return m_length; } }
-		public WrapMode wrapMode { get { return m_wrapMode; } set { m_wrapMode = value; } }
+		public float length { get; }
+		public WrapMode wrapMode { get; set; }
 
 		public void AddEvent(AnimationEvent evt) {
-			m_events.Add(evt);
+			Events.Add(evt);
 		}
 
-		internal List<AnimationEvent> Events { get { return m_events; } }
+		internal List<AnimationEvent> Events { get; } = new List<AnimationEvent>();
 
 		// The clip's curves; this stand-in samples those of the animated object's own Transform
 		// ("localScale.x", ".y", ".z").
@@ -51,41 +46,28 @@ namespace UnityEngine {
 	}
 
 	public class AnimationState {
-		AnimationClip m_clip;
-		string m_name;
-		float m_time;
-		float m_speed = 1f;
-		float m_weight;
-		bool m_enabled;
-		WrapMode m_wrapMode;
-
 		internal AnimationState(AnimationClip clip, string name) {
-			m_clip = clip;
-			m_name = name;
-			m_wrapMode = clip.wrapMode;
+			this.clip = clip;
+			this.name = name;
+			wrapMode = clip.wrapMode;
 		}
 
 		internal AnimationState Copy() {
 			return (AnimationState)MemberwiseClone();
 		}
 
-		public string name { get { return m_name; } set { m_name = value; } }
-		public AnimationClip clip { get { return m_clip; } }
-		public float time { get { return m_time; } set { m_time = value; } }
-		public float speed { get { return m_speed; } set { m_speed = value; } }
-		public float length { get { return m_clip.length; } }
-		public float normalizedTime {
-			get { return m_clip.length > 0f ? m_time / m_clip.length : 0f; }
-			set { m_time = value * m_clip.length; }
-		}
-		public float weight { get { return m_weight; } set { m_weight = value; } }
-		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-		public WrapMode wrapMode { get { return m_wrapMode; } set { m_wrapMode = value; } }
+		public string name { get; }
+		public AnimationClip clip { get; }
+		public float time { get; set; }
+		public float speed { get; set; } = 1f;
+		public float length { get { return clip.length; } }
+		public bool enabled { get; set; }
+		public WrapMode wrapMode { get; set; }
 
 		// Default means the clip's mode, and Once when that is Default too.
 		internal WrapMode EffectiveWrapMode {
 			get {
-				WrapMode mode = m_wrapMode != WrapMode.Default ? m_wrapMode : m_clip.wrapMode;
+				WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode;
 				return mode != WrapMode.Default ? mode : WrapMode.Once;
 			}
 		}
@@ -93,10 +75,9 @@ namespace UnityEngine {
 
 	public class Animation : Behaviour, IEnumerable {
 		List<AnimationState> m_states = new List<AnimationState>();
-		AnimationClip m_clip;
 
 		// The default clip, which Play() plays; it must have been added with AddClip.
-		public AnimationClip clip { get { return m_clip; } set { m_clip = value; } }
+		public AnimationClip clip { get; set; }
 
 		public AnimationState this[string name] {
 			get {
@@ -146,11 +127,11 @@ namespace UnityEngine {
 		}
 
 		public bool Play() {
-			if (m_clip == null) {
+			if (clip == null) {
 				return false;
 			}
 			foreach (AnimationState s in m_states) {
-				if (s.clip == m_clip) {
+				if (s.clip == clip) {
 					return Play(s.name);
 				}
 			}
@@ -172,27 +153,11 @@ namespace UnityEngine {
 				}
 			}
 			state.enabled = true;
-			state.weight = 1f;
 			return true;
-		}
-
-		// Stops every state and rewinds it.
-		public void Stop() {
-			foreach (AnimationState s in m_states) {
-				StopState(s);
-			}
-		}
-
-		public void Stop(string name) {
-			AnimationState s = this[name];
-			if (s != null) {
-				StopState(s);
-			}
 		}
 
 		static void StopState(AnimationState s) {
 			s.enabled = false;
-			s.weight = 0f;
 			s.time = 0f;
 		}
 

@@ -4,19 +4,15 @@ using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine {
-	public enum RuntimePlatform {
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
-		WindowsEditor = 7, IPhonePlayer = 8, PS3 = 9, XBOX360 = 10, Android = 11, NaCl = 12, LinuxPlayer = 13, FlashPlayer = 15
-	}
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+	public enum ScreenOrientation { LandscapeLeft = 3, AutoRotation = 5 }
 
 	public static class Application {
 		internal static int s_loadedLevel;
 		internal static string s_loadedLevelName = "";
-		static RuntimePlatform s_platform = RuntimePlatform.LinuxPlayer;
 
 		/// Stand-in only: every address passed to OpenURL.
 		public static List<string> OpenedUrls = new List<string>();
@@ -25,9 +21,7 @@ namespace UnityEngine {
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return s_platform; } }
-		/// Stand-in only: the platform the game believes it runs on.
-		public static void SetPlatform(RuntimePlatform platform) { s_platform = platform; }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
 		/// The folder named by the environment variable GAME_DATA_DIR, else "game-data" in the current directory.
@@ -39,11 +33,6 @@ namespace UnityEngine {
 		}
 
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
-		public static void LoadLevel(string name) {
-			int index = Engine.SceneIndex(name);
-			if (index < 0) Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-			else Engine.RequestLoad(index);
-		}
 
 		public static void OpenURL(string url) {
 			OpenedUrls.Add(url);
@@ -58,7 +47,6 @@ namespace UnityEngine {
 		internal static void EngineReset() {
 			s_loadedLevel = 0;
 			s_loadedLevelName = "";
-			s_platform = RuntimePlatform.LinuxPlayer;
 			OpenedUrls.Clear();
 		}
 	}
@@ -105,8 +93,6 @@ namespace UnityEngine {
 			s_width = width;
 			s_height = height;
 		}
-		/// Stand-in only: the host's window size.
-		public static void SetSize(int width, int height) { s_width = width; s_height = height; }
 
 		internal static void EngineReset() {
 			s_width = 1280;

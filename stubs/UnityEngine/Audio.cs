@@ -1,36 +1,27 @@
 // Stand-in for the UnityEngine API (engine stand-in): audio sources and clips. No sound is made: a source keeps
 // its settings and plays a clip for the clip's length (for ever when looping).
-using System;
-
 namespace UnityEngine {
 	public class AudioClip : Object {
-		float m_length;
-
 		// Stand-in: the host makes the clips a scene holds, with their length in seconds.
 		public AudioClip(string name, float length) {
 			this.name = name;
-			m_length = length;
+			this.length = length;
 		}
 
-		public float length { get { return m_length; } }
+		public float length { get; }
 	}
 
 	public class AudioSource : Behaviour {
-		AudioClip m_clip;
 		float m_volume = 1f;
-		bool m_loop;
-		bool m_playOnAwake = true;
-		float m_dopplerLevel = 1f;
-		bool m_isPlaying;
 		float m_time;
 		bool m_awakeDone;
 
-		public AudioClip clip { get { return m_clip; } set { m_clip = value; } }
+		public AudioClip clip { get; set; }
 		public float volume { get { return m_volume; } set { m_volume = Mathf.Clamp01(value); } }
-		public bool loop { get { return m_loop; } set { m_loop = value; } }
-		public bool playOnAwake { get { return m_playOnAwake; } set { m_playOnAwake = value; } }
-		public float dopplerLevel { get { return m_dopplerLevel; } set { m_dopplerLevel = value; } }
-		public bool isPlaying { get { return m_isPlaying; } }
+		public bool loop { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public float dopplerLevel { get; set; } = 1f;
+		public bool isPlaying { get; private set; }
 
 		// Plays the clip from its start; without a clip, or on a disabled source, nothing plays.
 		public void Play() {
@@ -39,15 +30,15 @@ namespace UnityEngine {
 				Debug.LogWarning("Can not play a disabled audio source");
 				return;
 			}
-			if (m_clip == null) {
+			if (clip == null) {
 				return;
 			}
 			m_time = 0f;
-			m_isPlaying = true;
+			isPlaying = true;
 		}
 
 		public void Stop() {
-			m_isPlaying = false;
+			isPlaying = false;
 			m_time = 0f;
 		}
 
@@ -58,18 +49,18 @@ namespace UnityEngine {
 			}
 			if (!m_awakeDone) {
 				m_awakeDone = true;
-				if (m_playOnAwake) {
+				if (playOnAwake) {
 					Play();
 				}
 				return;
 			}
-			if (!m_isPlaying || m_clip == null) {
+			if (!isPlaying || clip == null) {
 				return;
 			}
 			m_time += dt;
-			if (m_time >= m_clip.length) {
-				if (m_loop && m_clip.length > 0f) {
-					m_time %= m_clip.length;
+			if (m_time >= clip.length) {
+				if (loop && clip.length > 0f) {
+					m_time %= clip.length;
 				} else {
 					Stop();
 				}

@@ -1,6 +1,4 @@
 // Stand-in for the UnityEngine API (engine stand-in): Color, an RGBA colour with float components (0..1).
-using System.Globalization;
-
 namespace UnityEngine {
 	public struct Color {
 		public float r;
@@ -13,13 +11,6 @@ namespace UnityEngine {
 			this.g = g;
 			this.b = b;
 			this.a = a;
-		}
-
-		public Color(float r, float g, float b) {
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = 1f;
 		}
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
@@ -55,10 +46,6 @@ namespace UnityEngine {
 
 		public override int GetHashCode() {
 			return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
-		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 }

@@ -31,8 +31,6 @@ namespace UnityEngine {
 		/// 0 to 1, both included.
 		public static float value { get { return (float)(s_random.Next(0, 16777217) / 16777216.0); } }
 		public static float Range(float min, float max) { return min + (max - min) * value; }
-		/// min included, max excluded (min when max <= min).
-		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
 
 		internal static void EngineReset() { s_random = new System.Random(kDefaultSeed); }
 	}

@@ -15,8 +15,6 @@ namespace UnityEngine {
 		static Dictionary<Type, Dictionary<string, MethodInfo>> s_methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		internal static int s_pendingLoad = -1;
 		static int s_building;
-		enum Phase { Fixed, Normal, End }
-		static Phase s_phase = Phase.Normal;
 
 		/// Called once a frame with deltaTime, after the coroutines (plugins such as the tween stand-in). Survive scene loads.
 		public static List<Action<float>> FrameHooks = new List<Action<float>>();
@@ -24,7 +22,6 @@ namespace UnityEngine {
 		public static bool QuitRequested;
 		/// Every exception thrown by a script message or coroutine (printed too, as the engine logs them).
 		public static List<Exception> Exceptions = new List<Exception>();
-		public static string LoadedSceneName { get { return Application.loadedLevelName; } }
 
 		/// A fresh engine: every object gone at once (no messages), scenes, time, input, GUI records, prefs and random state reset.
 		public static void Reset() {
@@ -38,7 +35,6 @@ namespace UnityEngine {
 			s_scenes.Clear();
 			s_pendingLoad = -1;
 			s_building = 0;
-			s_phase = Phase.Normal;
 			FrameHooks.Clear();
 			Exceptions.Clear();
 			QuitRequested = false;
@@ -56,10 +52,6 @@ namespace UnityEngine {
 		public static void RegisterScene(int index, string name, Action build) {
 			s_scenes[index] = new KeyValuePair<string, Action>(name, build);
 		}
-		internal static int SceneIndex(string name) {
-			foreach (KeyValuePair<int, KeyValuePair<string, Action>> kv in s_scenes) if (kv.Value.Key == name) return kv.Key;
-			return -1;
-		}
 
 		public static List<GameObject> AllGameObjects { get { return s_objects.FindAll(g => !g.m_destroyed); } }
 		public static GameObject Find(string name) {
@@ -72,11 +64,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static void Run(float seconds) {
-			int frames = (int)Math.Round(seconds / kFrameTime);
-			for (int i = 0; i < frames && !QuitRequested; i++) Frame();
-		}
-
 		/// One frame of 1/60 s of game time.
 		public static void Frame() {
 			if (s_pendingLoad >= 0) LoadScene(s_pendingLoad);	// asked for outside a frame
@@ -84,13 +71,10 @@ namespace UnityEngine {
 			RunStarts();
 			if (Time.timeScale > 0f) {
 				Time.s_inFixed = true;
-				s_phase = Phase.Fixed;
 				CallAll("FixedUpdate");
 				foreach (Component c in LiveComponents()) if (!c.m_destroyed) Guard(() => c.EngineFixedStep(Time.fixedDeltaTime));
-				RunCoroutines();
 				Time.s_inFixed = false;
 			}
-			s_phase = Phase.Normal;
 			Input.EngineBeginFrame();
 			CallAll("Update");
 			RunCoroutines();
@@ -98,9 +82,6 @@ namespace UnityEngine {
 			CallAll("LateUpdate");
 			foreach (Component c in LiveComponents()) if (!c.m_destroyed) Guard(() => c.EngineFrameStep(Time.deltaTime));
 			RunOnGUI();
-			s_phase = Phase.End;
-			RunCoroutines();
-			s_phase = Phase.Normal;
 			ProcessDestroys();
 			if (s_pendingLoad >= 0) LoadScene(s_pendingLoad);
 		}
@@ -270,7 +251,6 @@ namespace UnityEngine {
 		static void Kill(Component c) {
 			if (c.m_destroyed) return;
 			if (c.m_awoken) Send(c, "OnDestroy", null);
-			Guard(() => c.EngineOnDestroy());
 			c.m_destroyed = true;
 			if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
 		}
@@ -303,11 +283,7 @@ namespace UnityEngine {
 				Type pt = ps[0].ParameterType;
 				args = new object[] { arg == null && pt.IsValueType ? Activator.CreateInstance(pt) : arg };
 			}
-			try {
-				object result = m.Invoke(mb, args);
-				IEnumerator routine = result as IEnumerator;
-				if (routine != null) StartCoroutine(mb, routine);
-			}
+			try { m.Invoke(mb, args); }
 			catch (TargetInvocationException e) { Report(e.InnerException); }
 			catch (ArgumentException e) { Report(e); }
 			return true;
@@ -352,32 +328,14 @@ namespace UnityEngine {
 				co.m_done = true;
 				return;
 			}
-			object y = co.m_routine.Current;
-			IEnumerator nested = y as IEnumerator;
-			if (nested != null) y = StartCoroutine(co.m_owner, nested);
-			co.m_current = y;
 			co.m_waitFrame = Time.frameCount;
-			co.m_waitPhase = (int)s_phase;
-			WaitForSeconds w = y as WaitForSeconds;
-			if (w != null) co.m_resumeTime = Time.time + w.m_seconds;
-		}
-
-		static bool Ready(Coroutine co) {
-			object y = co.m_current;
-			if (y is WaitForFixedUpdate) return s_phase == Phase.Fixed && Time.frameCount > co.m_waitFrame;
-			if (y is WaitForEndOfFrame) return s_phase == Phase.End && (Time.frameCount > co.m_waitFrame || (Phase)co.m_waitPhase != Phase.End);
-			if (s_phase != Phase.Normal) return false;
-			if (y is WaitForSeconds) return Time.time >= co.m_resumeTime;
-			if (y is WWW) return ((WWW)y).isDone;
-			if (y is Coroutine) return ((Coroutine)y).m_done;
-			return Time.frameCount > co.m_waitFrame;
 		}
 
 		static void RunCoroutines() {
 			foreach (Coroutine co in s_coroutines.ToArray()) {
 				if (co.m_done) continue;
 				if (Object.IsDead(co.m_owner) || !co.m_owner.m_gameObject.IsLive) { co.m_done = true; continue; }
-				if (Ready(co)) Step(co);
+				if (Time.frameCount > co.m_waitFrame) Step(co);
 			}
 			s_coroutines.RemoveAll(co => co.m_done);
 		}

@@ -2,33 +2,25 @@
 // ScaleMode) and the stand-in's record of what was drawn. Nothing is drawn: every label, button, box and texture
 // that is visible on the screen is added to GUI.Records with its rect in screen GUI coordinates (origin top left,
 // after groups, areas, scroll views and GUI.matrix). A click queued by the host (GUI.QueueClick) is seen by the
-// first enabled GUI.Button / GUI.RepeatButton / GUILayout.Button of the next OnGUI phase whose visible screen rect
-// contains the point; that one call returns true and the click is used up. Until then Event.current is a MouseUp
-// (left button) at the point; after it, and in frames without a click, Event.current is a Repaint.
+// first enabled GUI.Button / GUILayout.Button of the next OnGUI phase whose visible screen rect
+// contains the point; that one call returns true and the click is used up. Until then Event.current is a MouseUp;
+// after it, and in frames without a click, Event.current is a Repaint.
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
-	public enum EventType { MouseDown = 0, MouseUp = 1, Repaint = 7, Used = 12 }
+	public enum EventType { MouseUp = 1, Repaint = 7, Used = 12 }
 
 	public class GUIContent {
 		public string text = "";
 		public Texture image;
-
-		public GUIContent() {
-		}
 
 		public GUIContent(string text) {
 			this.text = text;
 		}
 
 		public GUIContent(Texture image) {
-			this.image = image;
-		}
-
-		public GUIContent(string text, Texture image) {
-			this.text = text;
 			this.image = image;
 		}
 	}
@@ -39,23 +31,6 @@ namespace UnityEngine {
 		public static Event current { get { return s_current; } }
 
 		public EventType type = EventType.Repaint;
-		public int button;
-		internal Vector2 m_screenPoint;
-		internal bool m_fromClick;
-
-		/// <summary>The mouse in the current GUI space (after GUI.matrix, relative to the current group).</summary>
-		public Vector2 mousePosition {
-			get {
-				Vector2 screen = m_screenPoint;
-				if (!m_fromClick) {
-					Vector3 mp = Input.mousePosition;
-					screen = new Vector2(mp.x, Screen.height - mp.y);
-				}
-				return GUI.ScreenToLocal(screen);
-			}
-		}
-
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
 
 		public void Use() {
 			type = EventType.Used;
@@ -70,12 +45,10 @@ namespace UnityEngine {
 		public string Text;
 		/// <summary>The name of the content's image, or null.</summary>
 		public string Image;
-		public string Style;
 		/// <summary>Screen GUI coordinates, origin top left.</summary>
 		public Rect Rect;
 		/// <summary>GUI.color at the call (alpha 0 means drawn but invisible).</summary>
 		public Color Color;
-		public int Depth;
 
 		public override string ToString() {
 			string s = Kind + " \"" + Text + "\"";
@@ -106,8 +79,6 @@ namespace UnityEngine {
 		public static readonly List<GUIRecord> Records = new List<GUIRecord>();
 
 		public static Color color = Color.white;
-		public static Color backgroundColor = Color.white;
-		public static Color contentColor = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static int depth;
 		public static bool enabled = true;
@@ -140,9 +111,6 @@ namespace UnityEngine {
 			s_queuedPoint = guiPoint;
 		}
 
-		/// <summary>True when the click of the last OnGUI phase made a button return true (stand-in only).</summary>
-		public static bool LastClickUsed { get; private set; }
-
 		/// <summary>Start of the OnGUI phase: clears Records and takes the queued click (stand-in only).</summary>
 		public static void EngineBeginFrame() {
 			Records.Clear();
@@ -154,39 +122,25 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Before each OnGUI call: matrix identity, colours white, enabled, default skin, no groups or layout,
-		/// GUI.depth 0 (read GUI.depth after the call for that behaviour's depth) (stand-in only).
+		/// Before each OnGUI call: matrix identity, colour white, enabled, default skin, no groups or layout,
+		/// GUI.depth the behaviour's depth kept from its last call (read GUI.depth after the call) (stand-in only).
 		/// </summary>
-		public static void EngineBeginOnGUI() {
-			EngineBeginOnGUI(0);
-		}
-
-		/// <summary>As EngineBeginOnGUI(), with GUI.depth set to the behaviour's depth kept from its last call.</summary>
 		public static void EngineBeginOnGUI(int behaviourDepth) {
 			matrix = Matrix4x4.identity;
 			color = Color.white;
-			backgroundColor = Color.white;
-			contentColor = Color.white;
 			enabled = true;
 			depth = behaviourDepth;
 			s_skin = null;
 			s_clips.Clear();
 			GUILayout.BeginOnGUI();
-			Event e = Event.current;
-			e.button = 0;
-			e.m_fromClick = s_clickActive && !s_clickUsed;
-			e.m_screenPoint = s_clickPoint;
-			e.type = e.m_fromClick ? EventType.MouseUp : EventType.Repaint;
+			Event.current.type = s_clickActive && !s_clickUsed ? EventType.MouseUp : EventType.Repaint;
 		}
 
 		/// <summary>End of the OnGUI phase: a click no button took is dropped (stand-in only).</summary>
 		public static void EngineEndFrame() {
-			LastClickUsed = s_clickActive && s_clickUsed;
 			s_clickActive = false;
 			s_clickUsed = false;
-			Event e = Event.current;
-			e.m_fromClick = false;
-			e.type = EventType.Repaint;
+			Event.current.type = EventType.Repaint;
 		}
 
 		// ---- groups ----
@@ -262,7 +216,7 @@ namespace UnityEngine {
 			return Overlaps(global, c.rect) && Overlaps(screen, new Rect(0, 0, Screen.width, Screen.height));
 		}
 
-		internal static void Record(string kind, Rect local, string text, Texture image, GUIStyle style) {
+		internal static void Record(string kind, Rect local, string text, Texture image) {
 			Rect screen = ToScreen(local);
 			if (!IsVisible(local, screen)) {
 				return;
@@ -271,16 +225,14 @@ namespace UnityEngine {
 			r.Kind = kind;
 			r.Text = text ?? "";
 			r.Image = image != null ? image.name : null;
-			r.Style = style != null ? style.name : null;
 			r.Rect = screen;
 			r.Color = color;
-			r.Depth = depth;
 			Records.Add(r);
 		}
 
 		/// <summary>Records the button and answers whether the pending click hits it (and uses the click up).</summary>
-		internal static bool DoButton(Rect local, GUIContent content, GUIStyle style) {
-			Record("button", local, content.text, content.image, style);
+		internal static bool DoButton(Rect local, GUIContent content) {
+			Record("button", local, content.text, content.image);
 			if (!enabled || !s_clickActive || s_clickUsed) {
 				return false;
 			}
@@ -297,23 +249,16 @@ namespace UnityEngine {
 		// ---- controls ----
 
 		public static void Label(Rect position, string text) { Label(position, new GUIContent(text), skin.label); }
-		public static void Label(Rect position, Texture image) { Label(position, new GUIContent(image), skin.label); }
-		public static void Label(Rect position, GUIContent content) { Label(position, content, skin.label); }
 		public static void Label(Rect position, string text, GUIStyle style) { Label(position, new GUIContent(text), style); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { Label(position, new GUIContent(image), style); }
 
 		public static void Label(Rect position, GUIContent content, GUIStyle style) {
-			Record("label", position, content.text, content.image, style);
+			Record("label", position, content.text, content.image);
 		}
 
 		public static void Box(Rect position, string text) { Box(position, new GUIContent(text), skin.box); }
-		public static void Box(Rect position, Texture image) { Box(position, new GUIContent(image), skin.box); }
-		public static void Box(Rect position, GUIContent content) { Box(position, content, skin.box); }
-		public static void Box(Rect position, string text, GUIStyle style) { Box(position, new GUIContent(text), style); }
-		public static void Box(Rect position, Texture image, GUIStyle style) { Box(position, new GUIContent(image), style); }
 
 		public static void Box(Rect position, GUIContent content, GUIStyle style) {
-			Record("box", position, content.text, content.image, style);
+			Record("box", position, content.text, content.image);
 		}
 
 		public static bool Button(Rect position, string text) { return Button(position, new GUIContent(text), skin.button); }
@@ -323,18 +268,7 @@ namespace UnityEngine {
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, new GUIContent(image), style); }
 
 		public static bool Button(Rect position, GUIContent content, GUIStyle style) {
-			return DoButton(position, content, style);
-		}
-
-		/// <summary>True while held: here, in the frame of a click inside it (like Button).</summary>
-		public static bool RepeatButton(Rect position, string text) { return RepeatButton(position, new GUIContent(text), skin.button); }
-		public static bool RepeatButton(Rect position, Texture image) { return RepeatButton(position, new GUIContent(image), skin.button); }
-		public static bool RepeatButton(Rect position, GUIContent content) { return RepeatButton(position, content, skin.button); }
-		public static bool RepeatButton(Rect position, string text, GUIStyle style) { return RepeatButton(position, new GUIContent(text), style); }
-		public static bool RepeatButton(Rect position, Texture image, GUIStyle style) { return RepeatButton(position, new GUIContent(image), style); }
-
-		public static bool RepeatButton(Rect position, GUIContent content, GUIStyle style) {
-			return DoButton(position, content, style);
+			return DoButton(position, content);
 		}
 
 		public static void DrawTexture(Rect position, Texture image) {
@@ -343,10 +277,6 @@ namespace UnityEngine {
 
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) {
 			DrawTexture(position, image, scaleMode, true, 0);
-		}
-
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) {
-			DrawTexture(position, image, scaleMode, alphaBlend, 0);
 		}
 
 		/// <summary>ScaleToFit draws the image at its aspect inside the rect, centred; the other modes fill the rect.</summary>
@@ -368,7 +298,7 @@ namespace UnityEngine {
 					r = new Rect(position.x + (position.width - w) / 2, position.y, w, position.height);
 				}
 			}
-			Record("texture", r, image.name, image, null);
+			Record("texture", r, image.name, image);
 		}
 	}
 }

@@ -188,10 +188,6 @@ namespace UnityEngine {
 			return true;
 		}
 
-		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) {
-			return BeginScrollView(scrollPosition, GUI.skin.horizontalScrollbar, GUIStyle.none, options);
-		}
-
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar,
 			params GUILayoutOption[] options) {
 			Group parent = Current;
@@ -321,24 +317,11 @@ namespace UnityEngine {
 			g.cursor += g.flexUnit;
 		}
 
-		public static void Label(string text, params GUILayoutOption[] options) { Label(new GUIContent(text), GUI.skin.label, options); }
 		public static void Label(Texture image, params GUILayoutOption[] options) { Label(new GUIContent(image), GUI.skin.label, options); }
-		public static void Label(GUIContent content, params GUILayoutOption[] options) { Label(content, GUI.skin.label, options); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { Label(new GUIContent(text), style, options); }
-		public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options) { Label(new GUIContent(image), style, options); }
 
 		public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) {
 			GUI.Label(GetRect(content, style, options), content, style);
-		}
-
-		public static void Box(string text, params GUILayoutOption[] options) { Box(new GUIContent(text), GUI.skin.box, options); }
-		public static void Box(Texture image, params GUILayoutOption[] options) { Box(new GUIContent(image), GUI.skin.box, options); }
-		public static void Box(GUIContent content, params GUILayoutOption[] options) { Box(content, GUI.skin.box, options); }
-		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { Box(new GUIContent(text), style, options); }
-		public static void Box(Texture image, GUIStyle style, params GUILayoutOption[] options) { Box(new GUIContent(image), style, options); }
-
-		public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options) {
-			GUI.Box(GetRect(content, style, options), content, style);
 		}
 
 		public static bool Button(string text, params GUILayoutOption[] options) { return Button(new GUIContent(text), GUI.skin.button, options); }

@@ -1,20 +1,11 @@
-// Stand-in for the UnityEngine API (engine stand-in): GUIStyle, GUIStyleState, RectOffset, GUISkin, Font, TextAnchor,
-// FontStyle. No font is rasterised: text is measured from its length (each character fontSize * 0.5 wide, each line
+// Stand-in for the UnityEngine API (engine stand-in): GUIStyle, RectOffset, GUISkin, TextAnchor.
+// No font is rasterised: text is measured from its length (each character fontSize * 0.5 wide, each line
 // fontSize * 1.2 high, rounded up), with greedy word wrapping when wordWrap is set.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum TextAnchor {
-		UpperLeft, UpperCenter, UpperRight,
-		MiddleLeft, MiddleCenter, MiddleRight,
-		LowerLeft, LowerCenter, LowerRight
-	}
-
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
-	public class Font : Object {
-	}
+	public enum TextAnchor { UpperCenter = 1, MiddleCenter = 4, LowerCenter = 7, LowerRight = 8 }
 
 	public class RectOffset {
 		public int left;
@@ -40,18 +31,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public class GUIStyleState {
-		public Color textColor = new Color(0, 0, 0, 1);
-		public Texture2D background;
-
-		internal GUIStyleState Copy() {
-			GUIStyleState s = new GUIStyleState();
-			s.textColor = textColor;
-			s.background = background;
-			return s;
-		}
-	}
-
 	public class GUIStyle {
 		/// <summary>Font size used for measuring when fontSize is 0 (the font's own size).</summary>
 		internal const int kDefaultFontSize = 16;
@@ -59,16 +38,10 @@ namespace UnityEngine {
 		static GUIStyle s_none;
 
 		public string name = "";
-		public GUIStyleState normal = new GUIStyleState();
-		public GUIStyleState hover = new GUIStyleState();
-		public GUIStyleState active = new GUIStyleState();
-		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
 		public bool wordWrap;
 		public RectOffset padding = new RectOffset();
-		public RectOffset margin = new RectOffset();
 		public float fixedWidth;
 		public float fixedHeight;
 
@@ -77,16 +50,10 @@ namespace UnityEngine {
 
 		public GUIStyle(GUIStyle other) {
 			name = other.name;
-			normal = other.normal.Copy();
-			hover = other.hover.Copy();
-			active = other.active.Copy();
-			font = other.font;
 			fontSize = other.fontSize;
-			fontStyle = other.fontStyle;
 			alignment = other.alignment;
 			wordWrap = other.wordWrap;
 			padding = other.padding.Copy();
-			margin = other.margin.Copy();
 			fixedWidth = other.fixedWidth;
 			fixedHeight = other.fixedHeight;
 		}
@@ -206,14 +173,9 @@ namespace UnityEngine {
 			}
 			return count;
 		}
-
-		public override string ToString() {
-			return "GUIStyle '" + name + "'";
-		}
 	}
 
 	public class GUISkin : Object {
-		public Font font;
 		public GUIStyle box;
 		public GUIStyle button;
 		public GUIStyle label;
@@ -225,21 +187,16 @@ namespace UnityEngine {
 			label.name = "label";
 			label.wordWrap = true;
 			label.padding = new RectOffset(2, 2, 1, 2);
-			label.normal.textColor = new Color(0.9f, 0.9f, 0.9f, 1);
 
 			button = new GUIStyle();
 			button.name = "button";
 			button.alignment = TextAnchor.MiddleCenter;
 			button.padding = new RectOffset(6, 6, 3, 3);
-			button.margin = new RectOffset(4, 4, 4, 4);
-			button.normal.textColor = new Color(0.9f, 0.9f, 0.9f, 1);
 
 			box = new GUIStyle();
 			box.name = "box";
 			box.alignment = TextAnchor.UpperCenter;
 			box.padding = new RectOffset(4, 4, 4, 4);
-			box.margin = new RectOffset(4, 4, 4, 4);
-			box.normal.textColor = new Color(0.8f, 0.8f, 0.8f, 1);
 
 			horizontalScrollbar = new GUIStyle();
 			horizontalScrollbar.name = "horizontalscrollbar";

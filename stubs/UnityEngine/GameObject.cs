@@ -9,15 +9,10 @@ namespace UnityEngine {
 		internal bool m_activeSelf = true;
 		internal bool m_inScene;	// false for prefab templates: no messages, not found by the Find calls
 		internal bool m_dontDestroy;
-		string m_tag = "Untagged";
 
 		public int layer;
 
-		public GameObject() : this("New Game Object") {}
 		public GameObject(string name) : this(name, true) {}
-		public GameObject(string name, params Type[] components) : this(name, true) {
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool inScene) {
 			m_name = name;
 			m_transform = new Transform();
@@ -33,10 +28,8 @@ namespace UnityEngine {
 		public static GameObject CreatePrefab(string name) { return new GameObject(name, false); }
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
-		public string tag { get { return m_tag; } set { m_tag = value; } }
+		public string tag { get; set; } = "Untagged";
 
-		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy {
 			get {
 				for (Transform t = m_transform; t != null; t = t.m_parent) if (!t.m_gameObject.m_activeSelf) return false;
@@ -55,8 +48,7 @@ namespace UnityEngine {
 			if (m_destroyed) return null;
 			if (type == typeof(Transform)) return m_transform;
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true)) {
-				foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
+				if (!rc.m_Type0.IsAbstract && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = this;
@@ -94,8 +86,6 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			if (m_destroyed || !activeInHierarchy) return;
 			bool received = false;
@@ -106,12 +96,6 @@ namespace UnityEngine {
 		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
 	}
 }

@@ -10,31 +10,20 @@ namespace UnityEngine {
 		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
-		public float deltaTime;
 		public TouchPhase phase;
-		public int tapCount;
 		/// Stand-in only: a touch as the host reports it.
 		public Touch(int fingerId, Vector2 pos, Vector2 delta, TouchPhase phase) {
 			this.fingerId = fingerId;
 			position = pos;
 			deltaPosition = delta;
-			deltaTime = Engine.kFrameTime;
 			this.phase = phase;
-			tapCount = 1;
 		}
 	}
 
 	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2,
-		JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4, JoystickButton5,
-		JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9, JoystickButton10, JoystickButton11,
-		JoystickButton12, JoystickButton13, JoystickButton14, JoystickButton15
+		None = 0, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119,
+		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, LeftControl = 306,
+		Mouse0 = 323, JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3
 	}
 
 	/// The state the host reported; a key or button change shows in the next frame, one change per key and frame,
@@ -45,29 +34,22 @@ namespace UnityEngine {
 		static List<KeyValuePair<Vector3, bool>> s_mouseQueue = new List<KeyValuePair<Vector3, bool>>();
 		static List<Touch[]> s_touchQueue = new List<Touch[]>();
 		static Touch[] s_touches = new Touch[0];
-		static Vector3 s_mousePosition, s_acceleration;
+		static Vector3 s_mousePosition;
 		static bool s_mouseHeld, s_mouseDown, s_mouseUp;
-		static Dictionary<string, float> s_joyAxes = new Dictionary<string, float>();
 		static Dictionary<string, float> s_smoothed = new Dictionary<string, float>();
-
-		public static bool multiTouchEnabled = true;
 
 		// Stand-in only: the host's input.
 		public static void SetKey(KeyCode key, bool down) { s_keyQueue.Add(new KeyValuePair<KeyCode, bool>(key, down)); }
 		public static void SetMouse(Vector3 pos, bool leftDown) { s_mouseQueue.Add(new KeyValuePair<Vector3, bool>(pos, leftDown)); }
 		public static void SetTouches(Touch[] touches) { s_touchQueue.Add(touches ?? new Touch[0]); }
-		public static void SetJoystickAxis(string axis, float value) { s_joyAxes[axis] = value; }
-		public static void SetAcceleration(Vector3 acceleration) { s_acceleration = acceleration; }
 
 		internal static void EngineReset() {
 			s_held.Clear(); s_down.Clear(); s_up.Clear();
 			s_keyQueue.Clear(); s_mouseQueue.Clear(); s_touchQueue.Clear();
 			s_touches = new Touch[0];
-			s_mousePosition = s_acceleration = Vector3.zero;
+			s_mousePosition = Vector3.zero;
 			s_mouseHeld = s_mouseDown = s_mouseUp = false;
-			s_joyAxes.Clear();
 			s_smoothed.Clear();
-			multiTouchEnabled = true;
 		}
 
 		/// Called by the player loop before Update: applies the reported changes and computes the one-frame edges.
@@ -131,25 +113,18 @@ namespace UnityEngine {
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_mouseUp; }
 
-		public static Vector3 acceleration { get { return s_acceleration; } }
+		public static Vector3 acceleration { get { return Vector3.zero; } }
 		public static int touchCount { get { return s_touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
 
 		// The default input settings' virtual buttons.
 		static KeyCode[] ButtonKeys(string button) {
 			switch (button) {
 				case "Fire1": return new KeyCode[] { KeyCode.Mouse0, KeyCode.LeftControl, KeyCode.JoystickButton0 };
-				case "Fire2": return new KeyCode[] { KeyCode.Mouse1, KeyCode.LeftAlt, KeyCode.JoystickButton1 };
-				case "Fire3": return new KeyCode[] { KeyCode.Mouse2, KeyCode.LeftShift, KeyCode.JoystickButton2 };
-				case "Jump": return new KeyCode[] { KeyCode.Space, KeyCode.JoystickButton3 };
-				case "Submit": return new KeyCode[] { KeyCode.Return, KeyCode.JoystickButton0 };
-				case "Cancel": return new KeyCode[] { KeyCode.Escape, KeyCode.JoystickButton1 };
 			}
 			throw new ArgumentException("Input Button " + button + " is not setup.");
 		}
 		public static bool GetButton(string buttonName) { return Array.Exists(ButtonKeys(buttonName), GetKey); }
-		public static bool GetButtonDown(string buttonName) { return Array.Exists(ButtonKeys(buttonName), GetKeyDown); }
 		public static bool GetButtonUp(string buttonName) { return Array.Exists(ButtonKeys(buttonName), GetKeyUp); }
 
 		static float KeyAxis(string axis) {
@@ -157,19 +132,13 @@ namespace UnityEngine {
 			if (axis == "Vertical") return (GetKey(KeyCode.UpArrow) || GetKey(KeyCode.W) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) || GetKey(KeyCode.S) ? 1f : 0f);
 			return 0f;
 		}
-		static float JoyAxis(string axis) {
-			float v;
-			s_joyAxes.TryGetValue(axis, out v);
-			return Math.Abs(v) < 0.19f ? 0f : Math.Max(-1f, Math.Min(1f, v));
-		}
-		static float Larger(float a, float b) { return Math.Abs(a) >= Math.Abs(b) ? a : b; }
 
-		/// Keyboard (smoothed) or joystick, whichever is further from 0.
+		/// The keyboard axis, smoothed.
 		public static float GetAxis(string axisName) {
 			float keys;
 			s_smoothed.TryGetValue(axisName, out keys);
-			return Larger(keys, JoyAxis(axisName));
+			return keys;
 		}
-		public static float GetAxisRaw(string axisName) { return Larger(KeyAxis(axisName), JoyAxis(axisName)); }
+		public static float GetAxisRaw(string axisName) { return KeyAxis(axisName); }
 	}
 }

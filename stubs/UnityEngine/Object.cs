@@ -14,8 +14,6 @@ namespace UnityEngine {
 			set { Component c = this as Component; if (c != null && !ReferenceEquals(c.m_gameObject, null)) c.m_gameObject.m_name = value; else m_name = value; }
 		}
 
-		public int GetInstanceID() { return m_id; }
-
 		internal static bool IsDead(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
 
 		public static bool operator ==(Object a, Object b) {
@@ -33,7 +31,6 @@ namespace UnityEngine {
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsDead(obj)) Engine.s_pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original, false, Vector3.zero, Quaternion.identity); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, true, position, rotation); }

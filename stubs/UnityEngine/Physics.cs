@@ -2,7 +2,6 @@
 // No solver: no gravity, no collision response, no contact detection. A body moves by its velocity each fixed
 // step; contacts and triggers are messages the host sends; rays are tested against the colliders' world bounds.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine {
 	public enum ForceMode {
@@ -14,41 +13,31 @@ namespace UnityEngine {
 
 	[Flags]
 	public enum RigidbodyConstraints {
-		None = 0,
 		FreezePositionX = 2,
 		FreezePositionY = 4,
 		FreezePositionZ = 8,
 		FreezeRotationX = 16,
 		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126
+		FreezeRotationZ = 64
 	}
 
 	public class Rigidbody : Component {
 		Vector3 m_velocity;
 		Vector3 m_angularVelocity;
 		float m_mass = 1f;
-		float m_drag;
-		float m_angularDrag = 0.05f;
-		bool m_useGravity = true;
-		bool m_isKinematic;
-		RigidbodyConstraints m_constraints;
-		Vector3 m_centerOfMass;
 
 		public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; } }
 		// Radians per second, as the engine keeps it.
 		public Vector3 angularVelocity { get { return m_angularVelocity; } set { m_angularVelocity = value; } }
 		public float mass { get { return m_mass; } set { m_mass = Math.Max(value, 1e-7f); } }
-		public float drag { get { return m_drag; } set { m_drag = value; } }
-		public float angularDrag { get { return m_angularDrag; } set { m_angularDrag = value; } }
-		public bool useGravity { get { return m_useGravity; } set { m_useGravity = value; } }
-		public bool isKinematic { get { return m_isKinematic; } set { m_isKinematic = value; } }
-		public RigidbodyConstraints constraints { get { return m_constraints; } set { m_constraints = value; } }
-		public Vector3 centerOfMass { get { return m_centerOfMass; } set { m_centerOfMass = value; } }
+		public float drag { get; set; }
+		public float angularDrag { get; set; } = 0.05f;
+		public bool useGravity { get; set; } = true;
+		public bool isKinematic { get; set; }
+		public RigidbodyConstraints constraints { get; set; }
+		public Vector3 centerOfMass { get; set; }
 
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Vector3 position { get { return transform.position; } }
 
 		public void MovePosition(Vector3 position) {
 			transform.position = position;
@@ -59,7 +48,7 @@ namespace UnityEngine {
 		}
 
 		public void AddForce(Vector3 force, ForceMode mode) {
-			if (m_isKinematic) {
+			if (isKinematic) {
 				return;
 			}
 			m_velocity += VelocityChangeOf(force, mode);
@@ -67,7 +56,7 @@ namespace UnityEngine {
 
 		// No inertia tensor: the mass stands in for it.
 		public void AddTorque(Vector3 torque) {
-			if (m_isKinematic) {
+			if (isKinematic) {
 				return;
 			}
 			m_angularVelocity += VelocityChangeOf(torque, ForceMode.Force);
@@ -75,10 +64,10 @@ namespace UnityEngine {
 
 		// The force falls off linearly from the explosion's centre to its radius; nothing beyond it.
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) {
-			if (m_isKinematic) {
+			if (isKinematic) {
 				return;
 			}
-			Vector3 center = transform.position + transform.rotation * m_centerOfMass;
+			Vector3 center = transform.position + transform.rotation * centerOfMass;
 			Vector3 delta = center - explosionPosition;
 			float distance = delta.magnitude;
 			if (explosionRadius > 0f && distance > explosionRadius) {
@@ -124,17 +113,17 @@ namespace UnityEngine {
 
 		// One fixed step: drag damps the velocities, frozen axes are held, the body moves and turns.
 		protected internal override void EngineFixedStep(float dt) {
-			if (m_isKinematic) {
+			if (isKinematic) {
 				return;
 			}
-			m_velocity = m_velocity * Mathf.Clamp01(1f - m_drag * dt);
-			m_angularVelocity = m_angularVelocity * Mathf.Clamp01(1f - m_angularDrag * dt);
-			if ((m_constraints & RigidbodyConstraints.FreezePositionX) != 0) { m_velocity.x = 0f; }
-			if ((m_constraints & RigidbodyConstraints.FreezePositionY) != 0) { m_velocity.y = 0f; }
-			if ((m_constraints & RigidbodyConstraints.FreezePositionZ) != 0) { m_velocity.z = 0f; }
-			if ((m_constraints & RigidbodyConstraints.FreezeRotationX) != 0) { m_angularVelocity.x = 0f; }
-			if ((m_constraints & RigidbodyConstraints.FreezeRotationY) != 0) { m_angularVelocity.y = 0f; }
-			if ((m_constraints & RigidbodyConstraints.FreezeRotationZ) != 0) { m_angularVelocity.z = 0f; }
+			m_velocity = m_velocity * Mathf.Clamp01(1f - drag * dt);
+			m_angularVelocity = m_angularVelocity * Mathf.Clamp01(1f - angularDrag * dt);
+			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) { m_velocity.x = 0f; }
+			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) { m_velocity.y = 0f; }
+			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) { m_velocity.z = 0f; }
+			if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) { m_angularVelocity.x = 0f; }
+			if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) { m_angularVelocity.y = 0f; }
+			if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0) { m_angularVelocity.z = 0f; }
 			if (m_velocity != Vector3.zero) {
 				transform.position = transform.position + m_velocity * dt;
 			}
@@ -146,31 +135,23 @@ namespace UnityEngine {
 	}
 
 	public struct RaycastHit {
-		Vector3 m_point;
-		Vector3 m_normal;
-		float m_distance;
-		Collider m_collider;
-
 		internal RaycastHit(Vector3 point, Vector3 normal, float distance, Collider collider) {
-			m_point = point;
-			m_normal = normal;
-			m_distance = distance;
-			m_collider = collider;
+			this.point = point;
+			this.normal = normal;
+			this.distance = distance;
+			this.collider = collider;
 		}
 
-		public Vector3 point { get { return m_point; } }
-		public Vector3 normal { get { return m_normal; } }
-		public float distance { get { return m_distance; } }
-		public Collider collider { get { return m_collider; } }
+		public Vector3 point { get; }
+		public Vector3 normal { get; }
+		public float distance { get; }
+		public Collider collider { get; }
 	}
 
 	// A collider is a plain box in world space for the stand-in: its bounds.
 	public class Collider : Component {
-		bool m_enabled = true;
-		bool m_isTrigger;
-
-		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-		public bool isTrigger { get { return m_isTrigger; } set { m_isTrigger = value; } }
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
 
 		// The rigidbody on this object or the nearest parent.
 		public Rigidbody attachedRigidbody {
@@ -210,7 +191,7 @@ namespace UnityEngine {
 		// A ray that starts inside the collider does not hit it, as with the engine.
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
 			hitInfo = new RaycastHit();
-			if (!m_enabled || !gameObject.activeInHierarchy) {
+			if (!enabled || !gameObject.activeInHierarchy) {
 				return false;
 			}
 			return Physics.TestBounds(this, ray, distance, out hitInfo);
@@ -218,85 +199,62 @@ namespace UnityEngine {
 	}
 
 	public class BoxCollider : Collider {
-		Vector3 m_center;
-		Vector3 m_size = Vector3.one;
-
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public Vector3 size { get { return m_size; } set { m_size = value; } }
+		// Never moved off the object's origin: no caller sets it.
+		public Vector3 center { get { return Vector3.zero; } }
+		public Vector3 size { get; set; } = Vector3.one;
 
 		internal override Bounds LocalBox() {
-			return new Bounds(m_center, m_size);
+			return new Bounds(Vector3.zero, size);
 		}
 	}
 
 	public class SphereCollider : Collider {
-		Vector3 m_center;
-		float m_radius = 0.5f;
-
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public float radius { get { return m_radius; } set { m_radius = value; } }
+		public float radius { get; set; } = 0.5f;
 
 		internal override Bounds LocalBox() {
-			return new Bounds(m_center, Vector3.one * (2f * m_radius));
+			return new Bounds(Vector3.zero, Vector3.one * (2f * radius));
 		}
 	}
 
+	// Radius 0.5 along y, about the object's origin.
 	public class CapsuleCollider : Collider {
-		Vector3 m_center;
-		float m_radius = 0.5f;
-		float m_height = 2f;
-		int m_direction = 1;
-
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public float radius { get { return m_radius; } set { m_radius = value; } }
-		public float height { get { return m_height; } set { m_height = value; } }
-		// The axis of the capsule: 0 = x, 1 = y, 2 = z.
-		public int direction { get { return m_direction; } set { m_direction = value; } }
+		public float height { get; set; } = 2f;
 
 		internal override Bounds LocalBox() {
-			Vector3 size = Vector3.one * (2f * m_radius);
-			size[m_direction] = Math.Max(m_height, 2f * m_radius);
-			return new Bounds(m_center, size);
+			Vector3 size = Vector3.one;
+			size.y = Math.Max(height, 1f);
+			return new Bounds(Vector3.zero, size);
 		}
 	}
 
 	public struct ContactPoint {
-		Vector3 m_point;
-		Vector3 m_normal;
-
 		// Stand-in: the host makes the contacts it reports.
 		public ContactPoint(Vector3 point, Vector3 normal) {
-			m_point = point;
-			m_normal = normal.normalized;
+			this.point = point;
+			this.normal = normal.normalized;
 		}
 
-		public Vector3 point { get { return m_point; } }
-		public Vector3 normal { get { return m_normal; } }
+		public Vector3 point { get; }
+		public Vector3 normal { get; }
 	}
 
 	// What OnCollisionEnter/Stay/Exit receive: the other object of the contact.
 	public class Collision {
-		GameObject m_gameObject;
-		ContactPoint[] m_contacts;
-		Vector3 m_impactForceSum;
-
 		// Stand-in: the host builds the collision it sends; other is the object that was hit.
 		public Collision(GameObject other, ContactPoint[] contacts, Vector3 impactForceSum) {
-			m_gameObject = other;
-			m_contacts = contacts ?? new ContactPoint[0];
-			m_impactForceSum = impactForceSum;
+			gameObject = other;
+			this.contacts = contacts ?? new ContactPoint[0];
+			this.impactForceSum = impactForceSum;
 		}
 
-		public GameObject gameObject { get { return m_gameObject; } }
-		public Rigidbody rigidbody { get { return m_gameObject != null ? m_gameObject.GetComponent<Rigidbody>() : null; } }
-		public ContactPoint[] contacts { get { return m_contacts; } }
-		public Vector3 impactForceSum { get { return m_impactForceSum; } }
+		public GameObject gameObject { get; }
+		public Rigidbody rigidbody { get { return gameObject != null ? gameObject.GetComponent<Rigidbody>() : null; } }
+		public ContactPoint[] contacts { get; }
+		public Vector3 impactForceSum { get; }
 	}
 
 	public class Joint : Component {
-		Rigidbody m_connectedBody;
-
-		public Rigidbody connectedBody { get { return m_connectedBody; } set { m_connectedBody = value; } }
+		public Rigidbody connectedBody { get; set; }
 	}
 
 	public class HingeJoint : Joint {

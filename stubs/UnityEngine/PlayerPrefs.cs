@@ -1,5 +1,4 @@
 // Stand-in for the UnityEngine API (engine stand-in): PlayerPrefs, kept in prefs.txt under Application.persistentDataPath.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -49,7 +48,6 @@ namespace UnityEngine {
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { string v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
 		public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
 		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }

@@ -1,7 +1,6 @@
 // Stand-in for the UnityEngine API (engine stand-in): Quaternion, rotations with Unity's conventions
 // (left-handed, Euler angles in degrees applied Z, then X, then Y; eulerAngles in 0..360).
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
 	public struct Quaternion {
@@ -203,10 +202,6 @@ namespace UnityEngine {
 				(1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
 				(xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
 				(xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
-		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

@@ -1,23 +1,16 @@
 // Stand-in for the UnityEngine API (engine stand-in): Ray, an origin and a normalized direction.
 namespace UnityEngine {
 	public struct Ray {
-		Vector3 m_origin;
-		Vector3 m_direction;
-
 		public Ray(Vector3 origin, Vector3 direction) {
-			m_origin = origin;
-			m_direction = direction.normalized;
+			this.origin = origin;
+			this.direction = direction.normalized;
 		}
 
-		public Vector3 origin { get { return m_origin; } }
-		public Vector3 direction { get { return m_direction; } }
+		public Vector3 origin { get; }
+		public Vector3 direction { get; }
 
 		public Vector3 GetPoint(float distance) {
-			return m_origin + m_direction * distance;
-		}
-
-		public override string ToString() {
-			return "Origin: " + m_origin + ", Dir: " + m_direction;
+			return origin + direction * distance;
 		}
 	}
 }

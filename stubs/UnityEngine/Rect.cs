@@ -1,37 +1,26 @@
 // Stand-in for the UnityEngine API (engine stand-in): Rect, a 2D rectangle (x, y at its top-left in GUI coordinates).
-using System.Globalization;
-
 namespace UnityEngine {
 	public struct Rect {
-		float m_x;
-		float m_y;
-		float m_width;
-		float m_height;
-
 		public Rect(float left, float top, float width, float height) {
-			m_x = left;
-			m_y = top;
-			m_width = width;
-			m_height = height;
+			x = left;
+			y = top;
+			this.width = width;
+			this.height = height;
 		}
 
-		public float x { get { return m_x; } set { m_x = value; } }
-		public float y { get { return m_y; } set { m_y = value; } }
-		public float width { get { return m_width; } set { m_width = value; } }
-		public float height { get { return m_height; } set { m_height = value; } }
+		public float x { get; set; }
+		public float y { get; set; }
+		public float width { get; set; }
+		public float height { get; set; }
 
-		public float xMin { get { return m_x; } }
-		public float yMin { get { return m_y; } }
-		public float xMax { get { return m_x + m_width; } }
-		public float yMax { get { return m_y + m_height; } }
+		public float xMin { get { return x; } }
+		public float yMin { get { return y; } }
+		public float xMax { get { return x + width; } }
+		public float yMax { get { return y + height; } }
 
 		// Inside when on or past the min edges and before the max edges.
 		public bool Contains(Vector2 point) {
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_x, m_y, m_width, m_height);
 		}
 	}
 }

@@ -6,14 +6,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
-		Color m_backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
-		float m_fieldOfView = 60f;
-		float m_nearClipPlane = 0.3f;
-
-		public Color backgroundColor { get { return m_backgroundColor; } set { m_backgroundColor = value; } }
+		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 		// The vertical field of view in degrees.
-		public float fieldOfView { get { return m_fieldOfView; } set { m_fieldOfView = value; } }
-		public float nearClipPlane { get { return m_nearClipPlane; } set { m_nearClipPlane = value; } }
+		public float fieldOfView { get; set; } = 60f;
+		public float nearClipPlane { get; set; } = 0.3f;
 
 		// The first enabled camera on an active object tagged "MainCamera".
 		public static Camera main {
@@ -30,7 +26,7 @@ namespace UnityEngine {
 
 		public static Camera mainCamera { get { return main; } }
 
-		float TanHalfFov { get { return (float)Math.Tan(m_fieldOfView * 0.5f * Mathf.Deg2Rad); } }
+		float TanHalfFov { get { return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
 		static float Aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
@@ -41,7 +37,7 @@ namespace UnityEngine {
 			float tan = TanHalfFov;
 			Vector3 local = new Vector3(nx * tan * Aspect, ny * tan, 1f);
 			Quaternion rotation = transform.rotation;
-			Vector3 origin = transform.position + rotation * (local * m_nearClipPlane);
+			Vector3 origin = transform.position + rotation * (local * nearClipPlane);
 			return new Ray(origin, rotation * local);
 		}
 
@@ -60,24 +56,18 @@ namespace UnityEngine {
 	}
 
 	public class Light : Behaviour {
-		float m_intensity = 1f;
-		Color m_color = Color.white;
-
-		public float intensity { get { return m_intensity; } set { m_intensity = value; } }
-		public Color color { get { return m_color; } set { m_color = value; } }
+		public float intensity { get; set; } = 1f;
+		public Color color { get; set; } = Color.white;
 	}
 
 	public class LensFlare : Behaviour {
-		float m_brightness = 1f;
-
-		public float brightness { get { return m_brightness; } set { m_brightness = value; } }
+		public float brightness { get; set; } = 1f;
 	}
 
-	// Properties are kept by name: colours and texture offsets and scales.
+	// Properties are kept by name: colours and texture offsets; no texture scale is ever set.
 	public class Material : Object {
 		Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
 		Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
-		Dictionary<string, Vector2> m_scales = new Dictionary<string, Vector2>();
 
 		// Stand-in: Resources makes a material this way and names it.
 		public Material() {
@@ -88,7 +78,6 @@ namespace UnityEngine {
 			name = source.name;
 			m_colors = new Dictionary<string, Color>(source.m_colors);
 			m_offsets = new Dictionary<string, Vector2>(source.m_offsets);
-			m_scales = new Dictionary<string, Vector2>(source.m_scales);
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -112,23 +101,17 @@ namespace UnityEngine {
 			return m_offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero;
 		}
 
-		public void SetTextureScale(string propertyName, Vector2 scale) {
-			m_scales[propertyName] = scale;
-		}
-
 		public Vector2 GetTextureScale(string propertyName) {
-			Vector2 v;
-			return m_scales.TryGetValue(propertyName, out v) ? v : Vector2.one;
+			return Vector2.one;
 		}
 	}
 
 	public class Renderer : Component {
-		bool m_enabled = true;
 		Material m_sharedMaterial;
 		// True when m_sharedMaterial is the copy this renderer made on a read of material.
 		bool m_ownsMaterial;
 
-		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
+		public bool enabled { get; set; } = true;
 
 		public Material sharedMaterial {
 			get { return m_sharedMaterial; }
@@ -192,13 +175,8 @@ namespace UnityEngine {
 	}
 
 	public struct CombineInstance {
-		Mesh m_mesh;
-		int m_subMeshIndex;
-		Matrix4x4 m_transform;
-
-		public Mesh mesh { get { return m_mesh; } set { m_mesh = value; } }
-		public int subMeshIndex { get { return m_subMeshIndex; } set { m_subMeshIndex = value; } }
-		public Matrix4x4 transform { get { return m_transform; } set { m_transform = value; } }
+		public Mesh mesh { get; set; }
+		public Matrix4x4 transform { get; set; }
 	}
 
 	// Arrays are copied in and out, as the engine does.
@@ -206,7 +184,6 @@ namespace UnityEngine {
 		Vector3[] m_vertices = new Vector3[0];
 		Vector3[] m_normals = new Vector3[0];
 		int[] m_triangles = new int[0];
-		Bounds m_bounds;
 
 		public Mesh() {
 		}
@@ -217,7 +194,6 @@ namespace UnityEngine {
 			m.m_vertices = (Vector3[])source.m_vertices.Clone();
 			m.m_normals = (Vector3[])source.m_normals.Clone();
 			m.m_triangles = (int[])source.m_triangles.Clone();
-			m.m_bounds = source.m_bounds;
 			return m;
 		}
 
@@ -233,7 +209,6 @@ namespace UnityEngine {
 			set { m_normals = CheckedPerVertex(value, "normals"); }
 		}
 
-		// Setting the triangles recomputes the bounds, as the engine does.
 		public int[] triangles {
 			get { return (int[])m_triangles.Clone(); }
 			set {
@@ -249,11 +224,8 @@ namespace UnityEngine {
 					}
 				}
 				m_triangles = (int[])t.Clone();
-				RecalculateBounds();
 			}
 		}
-
-		public Bounds bounds { get { return m_bounds; } set { m_bounds = value; } }
 
 		// Normals must match the vertices one to one (or be empty).
 		Vector3[] CheckedPerVertex(Vector3[] value, string what) {
@@ -265,16 +237,8 @@ namespace UnityEngine {
 			return (Vector3[])v.Clone();
 		}
 
+		// No bounds are kept: nothing reads them.
 		public void RecalculateBounds() {
-			if (m_vertices.Length == 0) {
-				m_bounds = new Bounds();
-				return;
-			}
-			Bounds b = new Bounds(m_vertices[0], Vector3.zero);
-			for (int i = 1; i < m_vertices.Length; i++) {
-				b.Encapsulate(m_vertices[i]);
-			}
-			m_bounds = b;
 		}
 
 		// Concatenates the meshes into this one, each moved by its matrix when useMatrices; one list of
@@ -308,7 +272,6 @@ namespace UnityEngine {
 			m_vertices = vertices.ToArray();
 			m_normals = allNormals ? normals.ToArray() : new Vector3[0];
 			m_triangles = triangles.ToArray();
-			RecalculateBounds();
 		}
 	}
 
@@ -338,14 +301,11 @@ namespace UnityEngine {
 	// With autodestruct, the object is destroyed once it has stood still for the trail's time.
 	public class TrailRenderer : Renderer {
 		float m_time = 5f;
-		float m_startWidth = 1f;
-		bool m_autodestruct;
 		Vector3 m_lastPosition;
 		float m_stillFor;
 
-		public float time { get { return m_time; } set { m_time = value; } }
-		public float startWidth { get { return m_startWidth; } set { m_startWidth = value; } }
-		public bool autodestruct { get { return m_autodestruct; } set { m_autodestruct = value; } }
+		public float startWidth { get; set; } = 1f;
+		public bool autodestruct { get; set; }
 
 		protected internal override void EngineFrameStep(float dt) {
 			Vector3 p = transform.position;
@@ -355,47 +315,19 @@ namespace UnityEngine {
 				return;
 			}
 			m_stillFor += dt;
-			if (m_autodestruct && m_stillFor >= m_time) {
+			if (autodestruct && m_stillFor >= m_time) {
 				Object.Destroy(gameObject);
 			}
 		}
 	}
 
-	// Particles are counted: each lives startLifetime seconds.
+	// Nothing reads the particles, so none are kept.
 	public class ParticleSystem : Component {
-		List<float> m_ages = new List<float>();
-		float m_startLifetime = 5f;
-		int m_emittedTotal;
-
-		public float startLifetime { get { return m_startLifetime; } set { m_startLifetime = value; } }
-		public int particleCount { get { return m_ages.Count; } }
-
-		// Stand-in only: how many particles were emitted since the system was made.
-		public int EmittedTotal { get { return m_emittedTotal; } }
-
 		public void Emit(int count) {
-			for (int i = 0; i < count; i++) {
-				m_ages.Add(0f);
-			}
-			m_emittedTotal += Math.Max(count, 0);
-		}
-
-		protected internal override void EngineFrameStep(float dt) {
-			for (int i = m_ages.Count - 1; i >= 0; i--) {
-				m_ages[i] += dt;
-				if (m_ages[i] >= m_startLifetime) {
-					m_ages.RemoveAt(i);
-				}
-			}
-		}
-
-		protected internal override void EngineAfterClone() {
-			m_ages = new List<float>(m_ages);
 		}
 	}
 
 	public enum FogMode {
-		Linear = 1,
 		Exponential = 2,
 		ExponentialSquared = 3
 	}
@@ -412,24 +344,21 @@ namespace UnityEngine {
 	}
 
 	public class Texture : Object {
-		protected int m_width;
-		protected int m_height;
 
 		protected Texture() {
 		}
 
-		public int width { get { return m_width; } }
-		public int height { get { return m_height; } }
+		public int width { get; protected set; }
+		public int height { get; protected set; }
 	}
 
-	// Pixels are kept once one is set (Resources' textures keep only their size).
+	// Only the size is kept: nothing reads the pixels.
 	public class Texture2D : Texture {
-		Color[] m_pixels;
 		static Texture2D s_white;
 
 		public Texture2D(int width, int height) {
-			m_width = width;
-			m_height = height;
+			this.width = width;
+			this.height = height;
 		}
 
 		public static Texture2D whiteTexture {
@@ -437,33 +366,12 @@ namespace UnityEngine {
 				if (s_white == null) {
 					s_white = new Texture2D(4, 4);
 					s_white.name = "UnityWhite";
-					for (int y = 0; y < 4; y++) {
-						for (int x = 0; x < 4; x++) {
-							s_white.SetPixel(x, y, Color.white);
-						}
-					}
 				}
 				return s_white;
 			}
 		}
 
 		public void SetPixel(int x, int y, Color color) {
-			if (x < 0 || y < 0 || x >= m_width || y >= m_height) {
-				return;
-			}
-			if (m_pixels == null) {
-				m_pixels = new Color[m_width * m_height];
-			}
-			m_pixels[y * m_width + x] = color;
-		}
-
-		public Color GetPixel(int x, int y) {
-			if (m_pixels == null || m_width == 0 || m_height == 0) {
-				return Color.clear;
-			}
-			x = Math.Min(Math.Max(x, 0), m_width - 1);
-			y = Math.Min(Math.Max(y, 0), m_height - 1);
-			return m_pixels[y * m_width + x];
 		}
 
 		public void Apply() {

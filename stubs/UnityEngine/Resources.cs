@@ -7,10 +7,9 @@ using System.Text;
 
 namespace UnityEngine {
 	public class TextAsset : Object {
-		byte[] m_bytes;
-		internal TextAsset(string name, byte[] bytes) { m_name = name; m_bytes = bytes; }
-		public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
-		public byte[] bytes { get { return m_bytes; } }
+		internal TextAsset(string name, byte[] bytes) { m_name = name; this.bytes = bytes; }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public byte[] bytes { get; }
 		public override string ToString() { return text; }
 	}
 
@@ -62,7 +61,7 @@ namespace UnityEngine {
 		static Object Make(string file) {
 			string name = Path.GetFileNameWithoutExtension(file);
 			switch (Path.GetExtension(file).ToLowerInvariant()) {
-				case ".txt": case ".xml": case ".bytes": case ".json": case ".csv": case ".html": case ".htm": case ".yaml":
+				case ".txt": case ".xml":
 					return new TextAsset(name, File.ReadAllBytes(file));
 				case ".mat": {
 					Material m = new Material();

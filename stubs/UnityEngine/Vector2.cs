@@ -1,6 +1,5 @@
 // Stand-in for the UnityEngine API (engine stand-in): Vector2, a 2D vector with Unity's semantics.
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
 	public struct Vector2 {
@@ -40,8 +39,7 @@ namespace UnityEngine {
 		public static bool operator ==(Vector2 lhs, Vector2 rhs) { return (lhs - rhs).sqrMagnitude < kEpsilon * kEpsilon; }
 		public static bool operator !=(Vector2 lhs, Vector2 rhs) { return !(lhs == rhs); }
 
-		// A Vector3 drops z; a Vector2 gets z = 0.
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+		// A Vector2 gets z = 0.
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
 		public override bool Equals(object other) {
@@ -54,10 +52,6 @@ namespace UnityEngine {
 
 		public override int GetHashCode() {
 			return x.GetHashCode() ^ (y.GetHashCode() << 2);
-		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 		}
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the UnityEngine API (engine stand-in): Vector4, used for Matrix4x4 products (a Vector3 converts with w = 0).
-using System.Globalization;
-
 namespace UnityEngine {
 	public struct Vector4 {
 		public float x;
@@ -17,9 +15,5 @@ namespace UnityEngine {
 
 		public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
 		public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-		}
 	}
 }

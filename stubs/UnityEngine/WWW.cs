@@ -7,10 +7,6 @@ using System.Net.Http;
 
 namespace UnityEngine {
 	public sealed class WWW : IDisposable {
-		byte[] m_bytes = new byte[0];
-		string m_error;
-		Dictionary<string, string> m_headers = new Dictionary<string, string>();
-
 		public WWW(string url) {
 			// HTTP_PROXY is read at each request: the default proxy of HttpClient is read once a process.
 			string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
@@ -19,23 +15,23 @@ namespace UnityEngine {
 				if (handler.UseProxy) handler.Proxy = new WebProxy(proxy);
 				using (HttpClient client = new HttpClient(handler))
 				using (HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult()) {
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) m_headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) m_headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					m_bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-					if (!response.IsSuccessStatusCode) m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
+					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+					bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+					if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
 			}
 			catch (Exception e) {
-				m_error = e.GetBaseException().Message;
+				error = e.GetBaseException().Message;
 			}
 		}
 
 		public bool isDone { get { return true; } }
 		/// null on success.
-		public string error { get { return m_error; } }
-		public byte[] bytes { get { return m_bytes; } }
+		public string error { get; }
+		public byte[] bytes { get; } = new byte[0];
 		/// Header names in upper case.
-		public Dictionary<string, string> responseHeaders { get { return m_headers; } }
+		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
 		public void Dispose() {}
 	}
