@@ -56,16 +56,16 @@ namespace Player {
 			case "press": Press(Key(a[1])); break;
 			case "hold": Hold(a); break;
 			case "release": Release(Key(a[1])); break;
-			case "click": Click(a[1]); break;
+			case "click": Click(Name(a)); break;
 			case "tap": Tap(Point(a, 1)); break;
 			case "swipe": Swipe(Point(a, 1), Point(a, 3)); break;
 			case "mouse": Mouse(Point(a, 1)); break;
-			case "contact": Contact(a[1]); break;
+			case "contact": Contact(Name(a)); break;
 			case "pause": ApplicationPause(true); break;
 			case "resume": ApplicationPause(false); break;
 			case "answer": Answer(a[1]); break;
 			case "screen": Screen(); break;
-			case "show": Show(a[1]); break;
+			case "show": Show(Name(a)); break;
 			case "quit": return false;
 			default: Console.WriteLine("? unknown command: " + a[0]); break;
 			}
@@ -370,6 +370,19 @@ namespace Player {
 				}
 				return "{" + string.Join(", ", fields) + "}";
 			}
+			if (_v.GetType().IsValueType && _v.GetType().Namespace == "UnityEngine" && !_v.GetType().IsEnum) {
+				// The engine's values (Vector2, Color, Rect ...) by their public fields and settable properties.
+				List<string> members = new List<string>();
+				foreach (FieldInfo f in _v.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+					members.Add(f.Name + "=" + Value(f.GetValue(_v)));
+				}
+				foreach (PropertyInfo p in _v.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)) {
+					if (p.GetIndexParameters().Length == 0 && p.CanWrite) {
+						members.Add(p.Name + "=" + Value(p.GetValue(_v, null)));
+					}
+				}
+				return "{" + string.Join(", ", members) + "}";
+			}
 			return Convert.ToString(_v, CultureInfo.InvariantCulture);
 		}
 
@@ -447,6 +460,11 @@ namespace Player {
 
 		static float Number(string _s) {
 			return float.Parse(_s, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>An object's name: the rest of the line, so names with spaces ("Main Camera") work.</summary>
+		static string Name(string[] a) {
+			return string.Join(" ", a, 1, a.Length - 1);
 		}
 
 		static Vector2 Point(string[] a, int _at) {
