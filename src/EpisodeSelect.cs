@@ -78,6 +78,10 @@ public class EpisodeSelect : GameComponent {
     }
 
     void HandleGInputOnTapEvent(TouchInformation _ti) {
+        // A press on an open buy popup's buttons is not a tap on the cell under it.
+        if (FindObjectOfType(typeof(UIBuyFullVersionPopup)) != null) {
+            return;
+        }
         Vector2 point = _ti.ScreenPosition;
         
         foreach (RectEntry entry in m_rects) {
@@ -161,7 +165,7 @@ public class EpisodeSelect : GameComponent {
         int rectId = 0;
 
         foreach (EpisodeEntryData episode in GLevels.m_episodeData.m_episodes) {
-            GUILayout.Label(m_LSEpisodeHeader + " " + episode.m_id, m_hStyle);
+            GUILayout.Label(string.Format(m_LSEpisodeHeader, episode.m_id), m_hStyle);
             Rect lastrect = GUILayoutUtility.GetLastRect();
             lastrect.y += lastrect.height;
             lastrect.height = 2;

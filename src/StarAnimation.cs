@@ -11,7 +11,7 @@ public class StarAnimation : MonoBehaviour {
 	void Start ()
 	{
 		// Keeps the star's placed offset from this object.
-		m_offs = transform.position - m_star.transform.position;
+		m_offs = m_star.transform.position - transform.position;
 	}
 	
 	// Update is called once per frame

@@ -47,6 +47,13 @@ public class UIBuyFullVersionPopup : GameComponent {
 	}
 
 	/// <summary>
+	/// The popup belongs to the screen it was opened on.
+	/// </summary>
+	void OnLevelWasLoaded(int _idx) {
+		Close();
+	}
+
+	/// <summary>
 	/// Removes the component; it draws nothing more, also in the rest of this frame.
 	/// </summary>
 	void Close() {

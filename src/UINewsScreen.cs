@@ -35,7 +35,7 @@ public class UINewsScreen : BaseScreen
 
 	public dfButton			mToggleNewsDisplayButton;
 
-	public bool NewsVisible { get { return mContentPanel.IsVisible;	} }
+	public bool NewsVisible { get { return HasNews && mContentPanel.IsVisible;	} }
 
 	/// <summary>
 	/// Both flags are reset by every Show and set again only when a request completes.

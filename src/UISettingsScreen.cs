@@ -58,6 +58,19 @@ public class UISettingsScreen : BaseScreen
 		
 		HideControlImmediately(mInGamePanel);
 		BaseScreen.GameStateChange += HandleGameStateChange;
+		GOptions.OnOptionDialogToggled += HandleOptionDialogToggled;
+	}
+	
+	/// <summary>
+	/// The back key clears the options flag (Game.Update); an open screen then closes as its back
+	/// button closes it.
+	/// </summary>
+	void HandleOptionDialogToggled()
+	{
+		if(IsVisible && !GOptions.IsOptionsDialogVisible)
+		{
+			OnBackButton(mBackButton, null);
+		}
 	}
 	
     /// <summary>
@@ -69,6 +82,7 @@ public class UISettingsScreen : BaseScreen
 		if(pCurrentGameState == EGameState.InGame)
 		{
 			HideControl(mInGamePanel);
+			mShowSettingsButton.IsEnabled = true;
 			ShowControl(mShowSettingsButton);
 		}
 		else if(pCurrentGameState == EGameState.Invalid )

@@ -167,11 +167,11 @@ namespace Player {
 			Frame();
 		}
 
-		/// <summary>A left click: the mouse goes down and up there, and the immediate-mode GUI sees the click.</summary>
+		/// <summary>A left click: the mouse goes down and up there, and the immediate-mode GUI sees the click on the release.</summary>
 		void Mouse(Vector2 _p) {
-			GUI.QueueClick(new Vector2(_p.x, UnityEngine.Screen.height - _p.y));
 			Input.SetMouse(new Vector3(_p.x, _p.y, 0f), true);
 			Frame();
+			GUI.QueueClick(new Vector2(_p.x, UnityEngine.Screen.height - _p.y));
 			Input.SetMouse(new Vector3(_p.x, _p.y, 0f), false);
 			Frame();
 		}

@@ -118,9 +118,9 @@ namespace Player {
 			GameObject npc = Make.Obj("NPC", _position);
 			Make.Box(npc, new Vector3(3f, 3f, 3f), true);
 			Make.Mesh(npc);
-			AnimationClip idle = Make.Clip("idle", 2f, WrapMode.Loop);
+			AnimationClip idle = Make.Clip("idle", 2f);
 			AnimationClip idleEvent = Make.Clip("idleEvent", 1.5f);
-			AnimationClip talk = Make.Clip("talk", 1f, WrapMode.Loop);
+			AnimationClip talk = Make.Clip("talk", 1f);
 			Make.Anim(npc, idle, idleEvent, talk);
 
 			GameObject bubble = Make.Child(npc, "TextBubble", new Vector3(0f, 2f, 0f));

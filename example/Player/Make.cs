@@ -116,9 +116,9 @@ namespace Player {
 			return c;
 		}
 
-		public static dfButton Button(Component _parent, string _name, string _locaKey, bool _visible = true) {
+		public static dfButton Button(Component _parent, string _name, string _text, bool _visible = true) {
 			dfButton b = Control<dfButton>(_parent, _name, _visible);
-			b.Text = _locaKey;
+			b.Text = _text;
 			return b;
 		}
 

@@ -82,9 +82,9 @@ namespace Player {
 			// The bomb's hint: visible but transparent until a bomb shows it.
 			save.mRemoveSprite = Make.Control<dfSprite>(panel, "RemoveSprite");
 			save.mRemoveSprite.Opacity = 0f;
-			save.mPrevious = Make.Button(panel, "Previous", "BTN_Previous");
-			save.mNext = Make.Button(panel, "Next", "BTN_Next");
-			save.mAchievements = Make.Button(panel, "Achievements", "BTN_Achievements");
+			save.mPrevious = Make.Button(panel, "Previous", "Previous");
+			save.mNext = Make.Button(panel, "Next", "Next");
+			save.mAchievements = Make.Button(panel, "Achievements", "Achievements");
 			save.mDuration = Make.Label(panel, "Duration");
 			save.mLastPlayed = Make.Label(panel, "LastPlayed");
 			save.mProgress = Make.Control<dfProgressBar>(panel, "Progress");
@@ -94,7 +94,7 @@ namespace Player {
 			UISelectEpisodeScreen episodes = panel.gameObject.AddComponent<UISelectEpisodeScreen>();
 			episodes.mScrollPanelBackground = Make.Control<dfPanel>(panel, "ScrollPanelBackground");
 			episodes.mScrollPanel = Make.Control<dfScrollPanel>(panel, "ScrollPanel");
-			episodes.mEpisodeButton = Make.Button(panel, "EpisodeButton", "BTN_Level");
+			episodes.mEpisodeButton = Make.Button(panel, "EpisodeButton", "");
 			episodes.mEpisodeLabel = Make.Label(panel, "EpisodeLabel");
 			episodes.mBackgroundSprite = "LevelButton";
 			episodes.mBlockedSprite = "LevelButtonBlocked";
@@ -107,13 +107,13 @@ namespace Player {
 			news.mContentPanel = Make.Control<dfPanel>(panel, "ContentPanel");
 			news.mContentLabel = Make.Label(news.mContentPanel, "ContentLabel");
 			news.mContinueButton = Make.Button(news.mContentPanel, "ContinueButton", "Continue");
-			news.mMoreButton = Make.Button(news.mContentPanel, "MoreButton", "BTN_More");
+			news.mMoreButton = Make.Button(news.mContentPanel, "MoreButton", "More");
 			news.mToggleNewsDisplayButton = Make.Button(panel, "ToggleNewsDisplayButton", "ReadNews");
 
 			panel = Make.Control<dfPanel>(root.transform, "SocialButtons");
 			UISocialButtons social = panel.gameObject.AddComponent<UISocialButtons>();
-			social.mFBButton = Make.Button(panel, "FBButton", "BTN_Facebook", false);
-			social.mGPButton = Make.Button(panel, "GPButton", "BTN_GooglePlus", false);
+			social.mFBButton = Make.Button(panel, "FBButton", "Facebook", false);
+			social.mGPButton = Make.Button(panel, "GPButton", "Google+", false);
 			return news;
 		}
 
@@ -122,10 +122,10 @@ namespace Player {
 			UISettingsScreen settings = panel.gameObject.AddComponent<UISettingsScreen>();
 			// Menus show the in-game panel (settings and back); in a level only the settings button shows.
 			settings.mInGamePanel = Make.Control<dfPanel>(panel, "InGamePanel");
-			settings.mShowSettingsButton2 = Make.Button(settings.mInGamePanel, "ShowSettingsButton2", "BTN_Settings");
-			settings.mBackButton2 = Make.Button(settings.mInGamePanel, "BackButton2", "BTN_Back");
-			settings.mShowSettingsButton = Make.Button(panel, "ShowSettingsButton", "BTN_Settings", false);
-			settings.mBackButton = Make.Button(panel, "BackButton", "BTN_Back");
+			settings.mShowSettingsButton2 = Make.Button(settings.mInGamePanel, "ShowSettingsButton2", "Settings");
+			settings.mBackButton2 = Make.Button(settings.mInGamePanel, "BackButton2", "Back");
+			settings.mShowSettingsButton = Make.Button(panel, "ShowSettingsButton", "Settings", false);
+			settings.mBackButton = Make.Button(panel, "BackButton", "Back");
 
 			dfPanel options = Make.Control<dfPanel>(panel, "SettingsPanel");
 			settings.mSettingsPanel = options;

@@ -121,7 +121,7 @@ namespace GameTests {
 		}
 
 		[Fact]
-		public void SpawnersSpawnTheirSpawnsExpireCamerasMoveAndMaterialsAnimate() {
+		public void SpawnersSpawnTheirSpawnsExpireCamerasMoveAndMaterialsAndStarsAnimate() {
 			using (GameRun run = LevelTests.NewGameInLevel01()) {
 				Transform sonic = Engine.Find("SonicSpawner").transform;
 				Transform bounds = Engine.Find("BoundsSpawner").transform;
@@ -137,6 +137,9 @@ namespace GameTests {
 				Assert.True(Vector3.Angle(Engine.Find("Gate").transform.position - lookAt.position, lookAt.forward) < 1f);
 				Vector2 offset = Script<AnimatedTileMaterial>("AnimatedTileMaterial").m_targetMaterial.GetTextureOffset("_MainTex");
 				Assert.True(offset.y > 0.1f && offset.x > 0.04f);
+				// The star placed 1 above its object bobs by 0.5 about that place.
+				Transform star = Engine.Find("Star").transform;
+				Assert.InRange(star.position.y - star.parent.position.y, 0.5f, 1.5f);
 
 				run.Do("wait 3");
 				Assert.InRange(sonic.childCount, 1, 3);

@@ -57,8 +57,11 @@ namespace GameTests {
 				Assert.DoesNotContain(GUI.Records, r => r.Text == "Full version");
 				Assert.Equal("LevelSelect", Application.loadedLevelName);
 
-				run.Do("press Escape", "wait 3");
+				// Left open, it closes with its scene.
+				run.Do("click 017", "wait 0.1", "press Escape", "wait 3");
 				Assert.Equal("SaveGameSelect", Application.loadedLevelName);
+				Assert.Null(Engine.Find("SelectEpisodeScreen").GetComponent<UIBuyFullVersionPopup>());
+				Assert.DoesNotContain(GUI.Records, r => r.Text == "Full version");
 			}
 		}
 
@@ -94,6 +97,7 @@ namespace GameTests {
 		[Fact]
 		public void ATapOnAPlayedCellLoadsItsLevel() {
 			using (GameRun run = new GameRun(kLevelSelect)) {
+				Assert.Contains(GUI.Records, r => r.Kind == "label" && r.Text == "Episode 1");
 				run.Do(Cell("LevelPlayed"), "wait 3");
 				Assert.Equal("Intro", Application.loadedLevelName);
 			}
@@ -113,7 +117,11 @@ namespace GameTests {
 
 				run.Do(Cell("LevelBlocked"), "wait 0.1");
 				Assert.NotNull(select.GetComponent<UIBuyFullVersionPopup>());
-				Assert.Contains(GUI.Records, r => r.Kind == "button" && r.Text == "Get the full version");
+				// Its button lies over level 13's cell, which takes no tap from it.
+				run.Do(At("mouse", r => r.Kind == "button" && r.Text == "Get the full version"), "wait 0.1");
+				Assert.Contains(UILicenseBatch.kStoreUrl, Application.OpenedUrls);
+				Assert.Null(select.GetComponent<UIBuyFullVersionPopup>());
+				Assert.Null(select.GetComponent<UILevelDisabledFX>());
 
 				// A finger beside the list drags it 200 px up.
 				float y = GUI.Records.Find(r => r.Image == "LevelBlocked").Rect.y;

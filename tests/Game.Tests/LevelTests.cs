@@ -151,6 +151,10 @@ namespace GameTests {
 		[Fact]
 		public void TheStoryNpcTellsItsConversationWordByWordAndGivesControlBack() {
 			using (GameRun run = NewGameInLevel01()) {
+				// The NPC talks while it tells, and idles again after.
+				Animation npc = Engine.Find("NPC").animation;
+				bool talked = false;
+				Engine.FrameHooks.Add(_dt => talked |= !Player.m_enabled && npc.IsPlaying("talk"));
 				run.Do("contact NPC", "wait 0.2");
 				Assert.False(Player.m_enabled);
 				Assert.Equal("StoryMusic", PlayingClip());
@@ -171,6 +175,11 @@ namespace GameTests {
 
 				run.Do("contact NPC", "wait 0.2");
 				Assert.True(Player.m_enabled);
+				Assert.True(talked);
+				for (int i = 0; i < 50 && !npc.IsPlaying("idle"); i++) {
+					run.Do("wait 0.1");
+				}
+				Assert.True(npc.IsPlaying("idle"));
 			}
 		}
 

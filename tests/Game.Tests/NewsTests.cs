@@ -116,8 +116,8 @@ namespace GameTests {
 					Assert.False(news.HasNews);
 					Assert.False(Seen("ContentLabel"));
 					Assert.False(Seen("ToggleNewsDisplayButton"));
-					// The menu goes on as without news.
-					run.Do("press Return", "wait 2");
+					// The menu goes on as without news, also once the settings were opened and closed.
+					run.Do("click ShowSettingsButton2", "wait 1", "click BackButton", "wait 1", "press Return", "wait 2");
 					Assert.Equal("SaveGameSelect", Application.loadedLevelName);
 				}
 			}

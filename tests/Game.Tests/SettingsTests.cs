@@ -57,7 +57,9 @@ namespace GameTests {
 
 		[Fact]
 		public void OpenSettingsPauseTheStoryUntilTheyClose() {
-			using (GameRun run = new GameRun(ToLevel1)) {
+			// The settings used on the save slots first: the level's settings button works all the same.
+			using (GameRun run = new GameRun("wait 3", "press Return", "wait 2", "click ShowSettingsButton2", "wait 1", "click BackButton", "wait 1")) {
+				run.Do(ToLevel1[3..]);
 				run.Do("contact NPC", "wait 1");
 				const string first = "label \"Hello, little marble! You finally woke up.\"";
 				Assert.Contains(first, Seen(run));
@@ -79,8 +81,12 @@ namespace GameTests {
 		}
 
 		[Fact]
-		public void BackKeyStepsFromTheLevelToTheMainMenu() {
+		public void BackKeyClosesTheSettingsThenStepsFromTheLevelToTheMainMenu() {
 			using (GameRun run = new GameRun(ToLevel1)) {
+				run.Do("click ShowSettingsButton", "wait 1", "press Escape", "wait 1");
+				Assert.DoesNotContain("ui MusicValue", Seen(run));
+				Assert.DoesNotContain("Paused.", Seen(run));
+				Assert.Equal(EGameState.InGame, Game.instance.m_gameState.CurrentGameState);
 				run.Do("press Escape", "wait 2");
 				Assert.Equal(EGameState.LevelSelect, Game.instance.m_gameState.CurrentGameState);
 				run.Do("press Escape", "wait 2");
