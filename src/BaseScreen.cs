@@ -75,7 +75,7 @@ public abstract class BaseScreen : GameComponent
 		mMainPanel = GetComponent<dfPanel>();
 	}
 	
-	void OnDestroy()
+	protected virtual void OnDestroy()
 	{
 		mScreens.Remove(this);
 	}

@@ -12,9 +12,9 @@ public class BoundsSpawner : MonoBehaviour {
     
     private void Update(){
         if (Time.time > m_nextSpawn){
-            // Next spawn time. With delay 2 and randomize 1 the added term is 2 + [0,1) - 2, so
-            // spawns repeat roughly every 0 to 1 seconds.
-            m_nextSpawn = Time.time + m_delay + Random.value*(m_randomize*m_delay)/2 - m_randomize*m_delay;
+            // Next spawn time. With delay 2 and randomize 1 the added term is 2 + [0,2) - 1, so
+            // spawns repeat every 1 to 3 seconds.
+            m_nextSpawn = Time.time + m_delay + Random.value*(m_randomize*m_delay) - m_randomize*m_delay/2;
             var go = Instantiate(m_spawn) as Transform;
             go.parent = transform;
             go.position = transform.position + GetRandomPointInBounds();
@@ -22,9 +22,8 @@ public class BoundsSpawner : MonoBehaviour {
     }
     
     Vector3 GetRandomPointInBounds(){
-        // Picks each axis in [-size, +size) around the centre, twice the extent of the gizmo drawn
-        // below.
-        return m_bounds.center + new Vector3(m_bounds.size.x * Random.value, m_bounds.size.y * Random.value, m_bounds.size.z * Random.value) * 2 - m_bounds.size;
+        // Picks each axis in [-extent, +extent) around the centre, inside the gizmo drawn below.
+        return m_bounds.center + new Vector3(m_bounds.size.x * Random.value, m_bounds.size.y * Random.value, m_bounds.size.z * Random.value) - m_bounds.extents;
     }
 
     private void OnDrawGizmos(){

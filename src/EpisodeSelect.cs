@@ -78,8 +78,8 @@ public class EpisodeSelect : GameComponent {
     }
 
     void HandleGInputOnTapEvent(TouchInformation _ti) {
-        // A press on an open buy popup's buttons is not a tap on the cell under it.
-        if (FindObjectOfType(typeof(UIBuyFullVersionPopup)) != null) {
+        // A press on an open buy popup's buttons, or with the options open, is not a tap on the cell under it.
+        if (GOptions.IsOptionsDialogVisible || FindObjectOfType(typeof(UIBuyFullVersionPopup)) != null) {
             return;
         }
         Vector2 point = _ti.ScreenPosition;

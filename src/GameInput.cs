@@ -70,6 +70,13 @@ public class GameInput : GameComponent {
 			return Input.GetKey(KeyCode.JoystickButton3);
 		}
 	}
+
+	/// <summary>
+	/// Whether the OUYA controller button was released this frame (the buttons in GetButton's order).
+	/// </summary>
+	public static bool GetButtonUp(EOuyaButtons _button) {
+		return Input.GetKeyUp(KeyCode.JoystickButton0 + (int)_button);
+	}
 	#endregion
 
 	/// <summary>

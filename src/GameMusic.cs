@@ -34,7 +34,7 @@ public class GameMusic : LevelMusic {
 		
 		// The array length is how many clips can overlap during a crossfade. Each channel loops,
 		// ignores doppler and waits to be started by PlayClip.
-		m_channels = new AudioSource[1];
+		m_channels = new AudioSource[2];
 		
 		for(int a = 0; a < m_channels.Length;a++)
 		{

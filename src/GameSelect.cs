@@ -209,9 +209,11 @@ public class GameSelect : GameComponent {
 			// Only full deflection (exactly ±1) switches the slot.
 			if(v == 1){
 				OnRightButtonClicked();
+				mLastSelectSwitchTime = Time.time;
 			}
 			else if(v == -1){
 				OnLeftButtonClicked();
+				mLastSelectSwitchTime = Time.time;
 			}
 		}
 	}

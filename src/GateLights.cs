@@ -32,7 +32,7 @@ public class GateLights : MonoBehaviour {
 		{
 			m_frag = 0f;
 			
-			cIdx = (int)(Random.value * m_colors.Length);
+			cIdx = Random.Range(0, m_colors.Length);
 		}
 	}
 	

@@ -21,8 +21,8 @@ public class GearController : GameComponent {
 	void FixedUpdate () 
 	{
 		
-		// Speeds are copied to the gears only while IsPaused is true.
-		if(!IsPaused) return;
+		// Speeds are copied to the gears only while the game runs.
+		if(IsPaused) return;
 		
 		foreach(var gear in m_gears)
 		{

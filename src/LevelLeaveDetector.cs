@@ -19,7 +19,6 @@ public class LevelLeaveDetector : GameComponent
 		if(controller != null)
 		{
 			m_player = controller.transform;
-			Debug.DebugBreak();
 		}
 	}
 

@@ -45,7 +45,7 @@ public class PathRenderer : GameComponent {
 
     /// <summary>
     /// With _forRenderer false the closing sample, which repeats the first point, is dropped so a
-    /// walker looping with modulo does not visit the start twice.
+    /// walker looping with modulo does not visit the start twice. Under three elements there is none.
     /// </summary>
     public static List<PathElement> GenerateBezierFromPathElements(List<PathElement> _elements, bool _forRenderer){
         Vector3[] positions = GetSmoothedPositions(_elements);
@@ -53,7 +53,7 @@ public class PathRenderer : GameComponent {
         List<PathElement> newPathElements = new List<PathElement>();
         PathElement pathElement;
         var maxCnt = positions.Length;
-        if (!_forRenderer){
+        if (!_forRenderer && _elements.Count >= 3){
             maxCnt -= 1;
         }
         for (int i = 0; i < maxCnt; i++){

@@ -31,7 +31,9 @@ public class PathWalker  : MonoBehaviour {
             m_walk = false;
             throw new System.Exception("m_coloredMesh needs Rigidbody Component to work!");
         }
-        m_curIdx = m_stopElement;
+        if (!m_useBezierPath) {
+            m_curIdx = m_stopElement;
+        }
 
         if (m_coloredMesh != null) {
             m_coloredMesh.ColorThisMesh(curElement.m_color);
@@ -44,8 +46,7 @@ public class PathWalker  : MonoBehaviour {
             if (Application.isPlaying){
                 // Rescales the start index from raw points onto the denser smoothed list; with 4
                 // points, stop 2 and 32 samples the walker starts at 16.
-                m_stopElement = (int)(((float)m_stopElement / (float)m_pathElements.Count) * m_bezierPathElements.Count);
-                m_curIdx = m_stopElement;
+                m_curIdx = (int)(((float)m_stopElement / (float)m_pathElements.Count) * m_bezierPathElements.Count);
             }
         }
     }

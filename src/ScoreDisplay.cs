@@ -83,7 +83,7 @@ public class ScoreDisplay : GameComponent {
 		if (m_displayedScore != Game.instance.GetScore())
 		{
 			// Moves an eighth of the gap per frame, e.g. 80 behind gives +10; below 8, offs is 0
-			// and it snaps. Drops count down the same way.
+			// and it snaps. A drop snaps at once, as the first step leaves it above the score.
 			int offs = (Game.instance.GetScore() - m_displayedScore) / 8;
 			m_displayedScore += offs;
 			

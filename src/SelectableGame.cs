@@ -37,9 +37,9 @@ public class SelectableGame : GameComponent {
 	{
 		if(IsPaused) return;
 			
-		// Every SelectableGame in the scene reacts to the same key or button press.
+		// Every SelectableGame in the scene reacts to the same key or button release.
 		if((GameInput.GetKeyUp(KeyCode.Return))
-		   || GameInput.GetButton(EOuyaButtons.O))
+		   || GameInput.GetButtonUp(EOuyaButtons.O))
 		{
 			var screen = BaseScreen.GetScreen<UISaveGameSelectionScreen>("default");
 			// The slot is chosen only after the selection screen finishes hiding.

@@ -30,6 +30,7 @@ public class TetrisBlock : GameComponent {
 		
 		if (m_TestrisBlock != null && Application.isPlaying)
 		{	
+			m_desiredPosition = m_startPosition;
 			m_TestrisBlock.gameObject.AddComponent<TetrisBlockPlayerKiller>();
 			GLogic.OnResetLevelEvent += OnLevelReset;
 		}

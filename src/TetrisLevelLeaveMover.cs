@@ -40,6 +40,14 @@ public class TetrisLevelLeaveMover : GameComponent {
 		}
 	}
 	
+	void OnDestroy()
+	{
+		if (Game.instance != null && GLogic != null)
+		{
+			GLogic.OnResetLevelEvent -= OnLevelReset;
+		}
+	}
+	
 	void OnDisable()
 	{
 		if (Game.instance != null && GLogic != null)

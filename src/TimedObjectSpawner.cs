@@ -31,9 +31,8 @@ public class TimedObjectSpawner : MonoBehaviour
 	{
 		if(Time.time - m_startTime > m_timeOffset)
 		{
-			// Random.value can be 1, which would index past the end of m_objects; an empty array
-			// always fails here.
-			Transform instance = Instantiate(m_objects[(int)(Random.value * m_objects.Length)]) as Transform;
+			// An empty array always fails here.
+			Transform instance = Instantiate(m_objects[Random.Range(0, m_objects.Length)]) as Transform;
 			instance.rotation = Quaternion.Euler(m_rotation);
 			instance.position = transform.position;
 			instance.localScale = m_scale;

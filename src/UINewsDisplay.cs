@@ -131,6 +131,7 @@ public class UINewsDisplay : GameComponent
         if (newsRequest.error != null && newsRequest.error != string.Empty)
         {
             Debug.LogError("Error getting news. " + newsRequest.error);
+            newsRequest.Dispose();
             yield break;
         }
             

@@ -125,6 +125,7 @@ public class UINewsScreen : BaseScreen
 	 		&& newsRequest.error != string.Empty )
 		{
 			Debug.LogError ("Error getting news. " + newsRequest.error);
+			newsRequest.Dispose();
 			OnShowDone();
 			yield break;
 		}
@@ -133,11 +134,12 @@ public class UINewsScreen : BaseScreen
 			HasNews = true;
 		}
 
-		// Has to run before SaveNewsSeen could store m_newsTime, because it compares against the
-		// stored value.
+		// Has to run before SaveNewsSeen stores m_newsTime, because it compares against the stored
+		// value.
 		CheckShouldSeeNews(newsRequest);
 
 		m_newsTime = ParseNewsTime(newsRequest);
+		SaveNewsSeen(newsRequest);
 
 		ParseNews(newsRequest.bytes);
 		

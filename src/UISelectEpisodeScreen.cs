@@ -31,6 +31,12 @@ public class UISelectEpisodeScreen : BaseScreen
 		HideControlImmediately(mScrollPanelBackground);
 	}
 	
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		GameStateChange -= OnGameStateChange;
+	}
+	
 	void OnGameStateChange(EGameState pOldGameState, EGameState pCurrentGameState)
 	{
 		if( pCurrentGameState == EGameState.LevelSelect )

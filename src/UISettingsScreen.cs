@@ -61,6 +61,12 @@ public class UISettingsScreen : BaseScreen
 		GOptions.OnOptionDialogToggled += HandleOptionDialogToggled;
 	}
 	
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		BaseScreen.GameStateChange -= HandleGameStateChange;
+	}
+	
 	/// <summary>
 	/// The back key clears the options flag (Game.Update); an open screen then closes as its back
 	/// button closes it.
@@ -143,13 +149,12 @@ public class UISettingsScreen : BaseScreen
 	
 	private void OnShowSettings(dfControl control, dfMouseEventArgs mouseEvent)
 	{
-		// The modal is pushed before the tween check, so a click while tweens run pushes it with
-		// no matching Show.
-		dfGUIManager.PushModal(mMainPanel);
-				
 		if(TweensRunning)
 			return;
 		
+		// Pushed only when the screen shows, so the back button's pop always matches it.
+		dfGUIManager.PushModal(mMainPanel);
+				
 		GOptions.IsOptionsDialogVisible = true;
 		Show();
 		

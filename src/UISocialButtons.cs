@@ -34,6 +34,12 @@ public class UISocialButtons : BaseScreen
 		
         BaseScreen.GameStateChange += HandleGameStateChange;
     }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        BaseScreen.GameStateChange -= HandleGameStateChange;
+    }
 	
     void HandleGameStateChange (EGameState pOldGameState, EGameState pCurrentGameState)
 	{

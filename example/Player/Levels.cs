@@ -241,13 +241,12 @@ namespace Player {
 			lights.m_maxIntensity = 2f;
 
 			g = _row.Next("GearController", 3f);
-			g.AddComponent<GearController>();
+			// The controller gives its gears their speed.
+			g.AddComponent<GearController>().m_rotationSpeed = 64f;
 			Gear gear = Make.Child(g, "Gear", Vector3.zero).AddComponent<Gear>();
 			gear.m_axis = Vector3.forward;
-			gear.m_rotationSpeed = 64f;
 			Gear gear2 = Make.Child(g, "Gear2", new Vector3(-2f, 0f, 0f)).AddComponent<Gear>();
 			gear2.m_axis = Vector3.forward;
-			gear2.m_rotationSpeed = 64f;
 			gear2.m_teeth = 16;
 			gear2.m_direction = Gear.Direction.Right;
 			Make.Mesh(gear.gameObject);

@@ -31,6 +31,8 @@ namespace UnityEngine {
 		/// 0 to 1, both included.
 		public static float value { get { return (float)(s_random.Next(0, 16777217) / 16777216.0); } }
 		public static float Range(float min, float max) { return min + (max - min) * value; }
+		/// min included, max excluded (min when they are equal).
+		public static int Range(int min, int max) { return max > min ? min + s_random.Next(max - min) : min; }
 
 		internal static void EngineReset() { s_random = new System.Random(kDefaultSeed); }
 	}

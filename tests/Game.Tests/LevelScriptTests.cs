@@ -101,6 +101,19 @@ namespace GameTests {
 				Mesh tube = Script<MeshFilter>("PathRenderer").sharedMesh;
 				Assert.Equal((4 * 8 + 1) * 2 * PathEdge.kRingVertexCount, tube.vertexCount);
 
+				// Enabled anew, however often, the walker starts again at its stop element, the corner (-4, 4).
+				PathWalker pathWalker = Script<PathWalker>("PathWalker");
+				pathWalker.m_stopElement = 2;
+				for (int i = 0; i < 2; i++) {
+					pathWalker.enabled = false;
+					pathWalker.enabled = true;
+				}
+				run.Do("wait 0.1");
+				Assert.Equal(2, pathWalker.m_stopElement);
+				local = platform.position - walker.position;
+				Assert.InRange(local.x, -4.5f, -3.5f);
+				Assert.InRange(local.y, 3.5f, 4.5f);
+
 				Assert.Equal(2f, light.intensity);
 				Assert.Equal(0.5f, Script<LensFlare>("LightTrigger").brightness);
 
@@ -145,7 +158,12 @@ namespace GameTests {
 				Assert.InRange(sonic.childCount, 1, 3);
 				Assert.True(firstSonic == null);
 				Assert.True(firstBounds == null);
-				Assert.True(bounds.childCount > 0);
+				// Spawns come every 1 to 3 s (the delay of 2, half of it either way) and live 3 s, inside the spawner's box.
+				Assert.InRange(bounds.childCount, 1, 3);
+				Bounds box = new Bounds(bounds.position, new Vector3(2f, 1f, 1f));
+				for (int i = 0; i < bounds.childCount; i++) {
+					Assert.True(box.Contains(bounds.GetChild(i).position));
+				}
 				Transform rock = Engine.Find("FallingRock(Clone)").transform;
 				Assert.True(rock.rigidbody.velocity.y < -50f);
 				Assert.Null(Script<TimedObjectSpawner>("TimedObjectSpawner"));

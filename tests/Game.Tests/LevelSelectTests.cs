@@ -98,7 +98,11 @@ namespace GameTests {
 		public void ATapOnAPlayedCellLoadsItsLevel() {
 			using (GameRun run = new GameRun(kLevelSelect)) {
 				Assert.Contains(GUI.Records, r => r.Kind == "label" && r.Text == "Episode 1");
-				run.Do(Cell("LevelPlayed"), "wait 3");
+				string cell = Cell("LevelPlayed");
+				// With the options open the cell under the tap takes none.
+				run.Do("click ShowSettingsButton2", "wait 1", cell, "wait 1", "click BackButton", "wait 1");
+				Assert.Equal("LevelSelect", Application.loadedLevelName);
+				run.Do(cell, "wait 3");
 				Assert.Equal("Intro", Application.loadedLevelName);
 			}
 		}

@@ -30,8 +30,8 @@ namespace GameTests {
 		}
 
 		static string PlayingClip() {
-			AudioSource playing = Game.instance.GetComponents<AudioSource>().FirstOrDefault(a => a.isPlaying);
-			return playing != null ? playing.clip.name : null;
+			AudioSource playing = MusicTests.Channel();
+			return playing != null && playing.isPlaying ? playing.clip.name : null;
 		}
 
 		[Fact]

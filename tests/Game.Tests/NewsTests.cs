@@ -77,6 +77,9 @@ namespace GameTests {
 				NewsReplacement.Await(run);
 				Assert.True(Seen("ContentLabel"));
 				Assert.Equal("Five more episodes.", Engine.Find("ContentLabel").GetComponent<dfLabel>().Text);
+				// The news shown is stored as seen, by its Last-Modified time.
+				DateTime modified = File.GetLastWriteTimeUtc(Path.Combine(server.Root, "news", "free_en.xml"));
+				Assert.Equal(DateTime.Parse(modified.ToString("R")).Ticks.ToString(), PlayerPrefs.GetString("OptLastSeen", "0"));
 				Assert.Equal("Get it", Engine.Find("MoreButton").GetComponent<dfButton>().Text);
 
 				run.Do("click ContinueButton", "wait 1");

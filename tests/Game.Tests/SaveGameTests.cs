@@ -26,10 +26,12 @@ namespace GameTests {
 		public void AnEmptySlotStartsANewGameInTheIntro() {
 			using (GameRun run = new GameRun(kToSlots)) {
 				Assert.Equal("Empty slot", Ui<dfLabel>("Duration").Text);
-				run.Do("press Return", "wait 3");
+				// The controller's O button held chooses the slot once.
+				run.Do("hold JoystickButton0", "wait 1", "release JoystickButton0", "wait 3");
 				Assert.Equal("Intro", Application.loadedLevelName);
 				Assert.Equal(1, Saves.CurrentSaveGame.m_id);
 				Assert.NotNull(Saves.GetSaveGameEntry(1));
+				Assert.DoesNotContain("Already loading game", run.Output);
 			}
 		}
 

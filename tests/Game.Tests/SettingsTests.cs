@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -41,6 +42,9 @@ namespace GameTests {
 				seen = Seen(run);
 				Assert.Contains("ui TitleLabel \"Optionen\"", seen);
 				Assert.Contains("ui MusicValue \"Aus\"", seen);
+				// The screens the restart destroyed no longer hear the game's state.
+				Delegate listeners = (Delegate)typeof(BaseScreen).GetField("GameStateChange", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+				Assert.All(listeners.GetInvocationList(), l => Assert.True((BaseScreen)l.Target != null));
 
 				// A new start of the program keeps every option.
 				run.Restart("wait 3", "press Return", "wait 2", "click ShowSettingsButton2", "wait 1");
@@ -50,15 +54,18 @@ namespace GameTests {
 				Assert.Contains("ui TouchValue \"Aus\"", seen);
 				Assert.Contains("ui GraphicsValue \"Schön\"", seen);
 				Assert.Contains("ui LanguageValue \"Deutsch\"", seen);
-				Assert.False(Game.instance.GetComponent<AudioSource>().isPlaying);
+				Assert.True(MusicTests.Silent());
 				Assert.Empty(Engine.Exceptions);
 			}
 		}
 
 		[Fact]
 		public void OpenSettingsPauseTheStoryUntilTheyClose() {
-			// The settings used on the save slots first: the level's settings button works all the same.
-			using (GameRun run = new GameRun("wait 3", "press Return", "wait 2", "click ShowSettingsButton2", "wait 1", "click BackButton", "wait 1")) {
+			// The settings used on the save slots first, their button clicked twice as they open: the level's settings
+			// button works all the same.
+			using (GameRun run = new GameRun("wait 3", "press Return", "wait 2", "click ShowSettingsButton2", "click ShowSettingsButton2", "wait 1",
+				"click BackButton", "wait 1")) {
+				Assert.Null(dfGUIManager.GetModalControl());
 				run.Do(ToLevel1[3..]);
 				run.Do("contact NPC", "wait 1");
 				const string first = "label \"Hello, little marble! You finally woke up.\"";

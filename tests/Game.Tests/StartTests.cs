@@ -18,7 +18,7 @@ namespace GameTests {
 				Assert.Equal("MainMenu", Application.loadedLevelName);
 				Assert.Equal(EGameState.MainMenu, game.m_gameState.CurrentGameState);
 				Assert.DoesNotContain(GUI.Records, r => r.Text == "FadeBlack");
-				AudioSource music = game.GetComponent<AudioSource>();
+				AudioSource music = MusicTests.Channel();
 				Assert.True(music.isPlaying);
 				Assert.Equal("MenuMusic", music.clip.name);
 				Assert.Empty(Engine.Exceptions);
