@@ -136,7 +136,7 @@ public class PathRenderer : GameComponent {
         
         bezierPath.SEGMENTS_PER_CURVE = kSegmentsPerCurve;
         bezierPath.SetControlPoints(controlPositions);
-        return bezierPath.GetDrawingPoints(BezierInterpolationMode.Mode0).ToArray();
+        return bezierPath.GetDrawingPoints0().ToArray();
     }
 
     private void GeneratePathEdges(Vector3[] _elements){

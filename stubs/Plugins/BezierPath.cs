@@ -2,10 +2,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum BezierInterpolationMode {
-	Mode0
-}
-
 public class BezierPath {
 	public int SEGMENTS_PER_CURVE = 8;
 
@@ -17,7 +13,7 @@ public class BezierPath {
 	}
 
 	/// <summary>SEGMENTS_PER_CURVE evenly spaced samples per curve (t = i / SEGMENTS_PER_CURVE, i below it), then the last control point.</summary>
-	public List<Vector3> GetDrawingPoints(BezierInterpolationMode mode) {
+	public List<Vector3> GetDrawingPoints0() {
 		List<Vector3> points = new List<Vector3>();
 		int curves = (m_controlPoints.Count - 1) / 3;
 		for (int c = 0; c < curves; c++) {
