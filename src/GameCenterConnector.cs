@@ -99,7 +99,7 @@ public class GameCenterConnector : GameComponent {
 				m_later, 
 				m_no);
 
-			m_ratePopUp.addEventListner("complete", OnRatePopUpClosed); 
+			m_ratePopUp.addEventListener("complete", OnRatePopUpClosed); 
 		}
 	}
 
@@ -116,7 +116,7 @@ public class GameCenterConnector : GameComponent {
 	}
 
 	void DestroyRatePopUp() {
-		m_ratePopUp.removeEventListner("complete", OnRatePopUpClosed);
+		m_ratePopUp.removeEventListener("complete", OnRatePopUpClosed);
 		m_ratePopUp = null;
 	}
 

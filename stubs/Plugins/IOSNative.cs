@@ -64,14 +64,14 @@ public class IOSRateUsPopUp {
 		return Current;
 	}
 
-	public void addEventListner(string eventName, DataEventHandlerFunction handler) {
+	public void addEventListener(string eventName, DataEventHandlerFunction handler) {
 		if (!m_listeners.ContainsKey(eventName)) {
 			m_listeners[eventName] = new List<DataEventHandlerFunction>();
 		}
 		m_listeners[eventName].Add(handler);
 	}
 
-	public void removeEventListner(string eventName, DataEventHandlerFunction handler) {
+	public void removeEventListener(string eventName, DataEventHandlerFunction handler) {
 		if (m_listeners.ContainsKey(eventName)) {
 			m_listeners[eventName].Remove(handler);
 		}
