@@ -66,9 +66,8 @@ public class EpisodeSelect : GameComponent {
             gameObject.AddComponent<UIBuyFullVersionPopup>();
         }
         else if (_re.m_state == ELevelState.Played) {
-            // The offset of 4 matches GameLevels.kFirstPlayableLevelIdx, so level 0 becomes index
-            // 4. OnLevelChange ignores anything below 4.
-            GLogic.OnLevelChange(_re.m_level + 4, GSaveGames.CurrentSaveGame.m_color);
+            // Level 0 becomes scene index 4. OnLevelChange ignores anything below 4.
+            GLogic.OnLevelChange(_re.m_level + GameLevels.kFirstPlayableLevelIdx, GSaveGames.CurrentSaveGame.m_color);
         }
         else if (_re.m_state == ELevelState.Disabled) {
             gameObject.AddComponent<UILevelDisabledFX>();

@@ -20,7 +20,7 @@ public class GameLogic : GameComponent {
             return;
         }
             
-        if(_level < 4) {
+        if(_level < GameLevels.kFirstPlayableLevelIdx) {
             return;
         }
         

@@ -61,7 +61,7 @@ public class GameSaveGames : GameComponent {
 
 		// Play scenes start at scene index 4, so scene 6 is stored as level 2. LoadSaveGame adds
 		// the 4 back.
-		CurrentSaveGame.m_level = GLevels.CurrentLevelIdx-4;
+		CurrentSaveGame.m_level = GLevels.CurrentLevelIdx-GameLevels.kFirstPlayableLevelIdx;
 		if( CurrentSaveGame.m_playedLevels.IndexOf( CurrentSaveGame.m_level )==-1 ) {
 			CurrentSaveGame.m_playedLevels.Add( CurrentSaveGame.m_level );
 		}
@@ -143,7 +143,7 @@ public class GameSaveGames : GameComponent {
 		// episode select.
 		if (CurrentSaveGame.m_level == 0 && CurrentSaveGame.m_playedLevels.Count==0)
 		{
-			GLogic.OnLevelChange( CurrentSaveGame.m_level+4, CurrentSaveGame.m_color );
+			GLogic.OnLevelChange( CurrentSaveGame.m_level+GameLevels.kFirstPlayableLevelIdx, CurrentSaveGame.m_color );
 		}
 		else
 		{

@@ -47,7 +47,7 @@ public class HeyZapConnector : GameComponent {
 		if(!Game.instance.m_heyZapEnabled) return;
 		
 		// Unlocking starts only from level index 4.
-		if(GLevels.CurrentLevelIdx >= 4)
+		if(GLevels.CurrentLevelIdx >= GameLevels.kFirstPlayableLevelIdx)
 		{
 			UnlockLevelAchievements();
 		}

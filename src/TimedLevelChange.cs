@@ -6,7 +6,7 @@ using UnityEngine;
 public class TimedLevelChange : GameComponent
 {
 	public float m_timeOffset = 40f;
-	public int m_levelIdx = 4;
+	public int m_levelIdx = GameLevels.kFirstPlayableLevelIdx;
 
 	private float m_startTime;
 	void Start ()

@@ -128,7 +128,7 @@ public class UISelectEpisodeScreen : BaseScreen
 						Hide(delegate()
 						     {
 							// Level numbers are offset by 4 from the button index.
-							GLogic.OnLevelChange(btnId + 4, GSaveGames.CurrentSaveGame.m_color);
+							GLogic.OnLevelChange(btnId + GameLevels.kFirstPlayableLevelIdx, GSaveGames.CurrentSaveGame.m_color);
 						});
 					}
 
