@@ -30,12 +30,12 @@ public class PlayerColorCycling : GameComponent {
 			if (Mathf.FloorToInt(m_runningTime) > currentColorIdx)
 			{
 				++currentColorIdx;
-				GPlayer.SetColor(currentColorIdx % 8);
+				GPlayer.SetColor(currentColorIdx % MaterialProvider.kMaterialCount);
 			}
 			
 			// Counting starts at the player's own index, so cycling ends once the index reaches
 			// 24, e.g. 24 steps from colour 0 or 21 from colour 3.
-			if (currentColorIdx / 8 > m_rounds)
+			if (currentColorIdx / MaterialProvider.kMaterialCount > m_rounds)
 			{
 				StopCycling();
 			}	
