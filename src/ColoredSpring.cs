@@ -50,8 +50,8 @@ public class ColoredSpring : GameComponent
         {
             // The gizmo draws four spheres 0.5 units apart along the spring direction, with radii
             // 0.25, 0.125, 0.083 and 0.0625.
-            float scale = 0.25f / (float)i;
-            Gizmos.DrawSphere(transform.position + m_springDirection * (float)i * 0.5f, scale);
+            float scale = 0.25f / i;
+            Gizmos.DrawSphere(transform.position + m_springDirection * i * 0.5f, scale);
         }
     }
 }

@@ -66,7 +66,7 @@ public class IntroSplashEffect : MonoBehaviour {
 		// aspect and centred.
 		if(Screen.height < m_splashImage.height)
 		{
-			float rt = ((float)(Screen.height - 50)) / (float)m_splashImage.height;
+			float rt = (float)(Screen.height - 50) / m_splashImage.height;
 			return new Rect()
 			{
 				x = (Screen.width - m_splashImage.width * rt) / 2,

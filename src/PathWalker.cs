@@ -46,7 +46,7 @@ public class PathWalker  : MonoBehaviour {
             if (Application.isPlaying){
                 // Rescales the start index from raw points onto the denser smoothed list; with 4
                 // points, stop 2 and 32 samples the walker starts at 16.
-                m_curIdx = (int)(((float)m_stopElement / (float)m_pathElements.Count) * m_bezierPathElements.Count);
+                m_curIdx = (int)((float)m_stopElement / m_pathElements.Count * m_bezierPathElements.Count);
             }
         }
     }

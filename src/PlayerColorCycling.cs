@@ -67,7 +67,7 @@ public class PlayerColorCycling : GameComponent {
 		m_running = true;
 		playerColorIdx = GPlayer.CurrentPlayerColor;
 		currentColorIdx = playerColorIdx;
-		m_runningTime = (float)playerColorIdx;
+		m_runningTime = playerColorIdx;
 		GPlayer.SetCanChangeColor(false);
 		Debug.Log ("Starting Cycling");
 	}

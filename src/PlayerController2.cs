@@ -177,7 +177,7 @@ public class PlayerController2 : GameComponent {
             m_jumpCnt--;
             // Boost fades linearly; with 15 steps the first adds 14/15 of m_jumpAcceleration, the
             // last zero. Bigger diameters get a little more, 10% more per extra unit.
-            float frag = (float)m_jumpCnt / (float)m_maxJumpBoost;
+            float frag = (float)m_jumpCnt / m_maxJumpBoost;
             rigidbody.velocity += Vector3.up * m_jumpAcceleration * frag * (1 + (m_diameter-1)/5*0.5f);
         }
     

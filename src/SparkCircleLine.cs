@@ -37,8 +37,8 @@ public class SparkCircleLine : MonoBehaviour {
 	{
 		// Point i sits at i/count of a full turn, e.g. 36° steps for 10; the unit circle is scaled
 		// by m_diameter, so that is the radius.
-		float x = Mathf.Sin((float)_i / (float)m_subdivisionCount * 2.0f * Mathf.PI);
-		float y = Mathf.Cos((float)_i / (float)m_subdivisionCount * 2.0f * Mathf.PI);
+		float x = Mathf.Sin((float)_i / m_subdivisionCount * 2.0f * Mathf.PI);
+		float y = Mathf.Cos((float)_i / m_subdivisionCount * 2.0f * Mathf.PI);
 		
 		Vector3 v = new Vector3(x, y, 0.0f);
 		

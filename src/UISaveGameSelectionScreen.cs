@@ -49,7 +49,7 @@ public class UISaveGameSelectionScreen : BaseScreen
 		{
 			// The divisor is the maximum level index minus 5, so if it is 5 or lower the ratio is
 			// infinite or negative.
-			progress = (float)pEntry.m_level / (float)(GLevels.GetMaxLevelIdx()-GameLevels.kFirstPlayableLevelIdx-1);
+			progress = (float)pEntry.m_level / (GLevels.GetMaxLevelIdx()-GameLevels.kFirstPlayableLevelIdx-1);
 		}
 		AnimateProgress(progress);
 	}
