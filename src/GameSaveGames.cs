@@ -67,7 +67,6 @@ public class GameSaveGames : GameComponent {
 		}
 		long _timePlayed = PlayTimer.Measure();
 		// A fresh stopwatch is started each level, so every interval is added to m_playTime once.
-		PlayTimer = null;
 		PlayTimer = new StopWatch();
 		PlayTimer.Start();
 
@@ -107,7 +106,6 @@ public class GameSaveGames : GameComponent {
 		if (existingEntry != null && existingEntry!= _e) {
 			m_data.m_saveGames.Remove(existingEntry);
 		}
-		existingEntry = null;
 
 		if( !m_data.m_saveGames.Contains( _e ) ) {
 			m_data.m_saveGames.Add(_e);

@@ -287,8 +287,7 @@ public class PlayerController2 : GameComponent {
 
     private bool UpdateTurnDetected(float _InputDirection){
         if (IsGrounded){
-            var turn = m_lastInputDirectionChangeTime + 0.1f > Time.time;
-            return turn;
+            return m_lastInputDirectionChangeTime + 0.1f > Time.time;
         } else {
             return false;
         }
