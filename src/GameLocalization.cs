@@ -10,11 +10,11 @@ public class GameLocalization : GameComponent
         get { return m_currentLanguage; }
     }
 
-    public void SetLanguage(string m_language)
+    public void SetLanguage(string _language)
     {
         // Enum.Parse throws if the name matches no ELanguages member, and the match is
         // case-sensitive.
-        m_currentLanguage = (ELanguages)System.Enum.Parse(typeof(ELanguages), m_language);
+        m_currentLanguage = (ELanguages)System.Enum.Parse(typeof(ELanguages), _language);
     }
 
     public string GetText(string _key, params object[] _params)
@@ -39,8 +39,8 @@ public class GameLocalization : GameComponent
         m_data = LocaData.Load();
     }
 
-    public string MakeKeyPlatformDepending(string m_locaKey)
+    public string MakeKeyPlatformDepending(string _locaKey)
     {
-        return "m_" + m_locaKey;
+        return "m_" + _locaKey;
     }    
 }

@@ -89,14 +89,14 @@ public class GamePlayer : GameComponent {
 		// Any previous instance is destroyed first, so only one player exists at a time.
 		OnDestroyPlayerInstance();
 
-		LevelLeaveDetector _m = FindObjectOfType(typeof(LevelLeaveDetector)) as LevelLeaveDetector;
-		if (_m) {
+		LevelLeaveDetector detector = FindObjectOfType(typeof(LevelLeaveDetector)) as LevelLeaveDetector;
+		if (detector) {
 			m_playerInstance = Instantiate(m_playerPrefab) as Transform;
 			m_playerController = m_playerInstance.GetComponentInChildren<PlayerController2>();
 			// Spawns at the detector's return position and gives the detector the new player
 			// transform.
-			PlayerTransform.position = _m.m_returnPosition;
-            _m.m_player = m_playerController.transform;
+			PlayerTransform.position = detector.m_returnPosition;
+            detector.m_player = m_playerController.transform;
 		} else {
 			Debug.LogError("No LevelLeaveDetector Found in Level!");
 		}

@@ -21,9 +21,9 @@ public class GameStory : GameComponent {
 		return null;
 	}
 
-	public Color GetForegroundColor(int m_color) {
+	public Color GetForegroundColor(int _color) {
 		// Wraps the index, so 5 with 3 colours gives 2. A negative index or an empty array throws.
-		return m_colors[m_color % m_colors.Length];
+		return m_colors[_color % m_colors.Length];
 	}
 
 	public GUISkin GetSkin(){

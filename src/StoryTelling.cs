@@ -109,10 +109,10 @@ public class StoryTelling : GameComponent {
 		{
 			// GetButton stays true while held, so Ouya presses count at most once every 0.5
 			// seconds.
-			if(Time.time > OuyaStoryInput + 0.5f && GameInput.GetButton(EOuyaButtons.O))
+			if(Time.time > m_lastOuyaInputTime + 0.5f && GameInput.GetButton(EOuyaButtons.O))
 			{
 				m_touched = true;
-				OuyaStoryInput = Time.time;
+				m_lastOuyaInputTime = Time.time;
 			}
 		}
 		
@@ -156,7 +156,7 @@ public class StoryTelling : GameComponent {
 		return new Rect(Screen.width / 8,Screen.height/3 * 2,m_calculatedSize.x,m_calculatedSize.y);
 	}
 	
-    float OuyaStoryInput;
+    float m_lastOuyaInputTime;
 	
 	void OnGUI()
 	{	

@@ -43,7 +43,7 @@ public class UINewsDisplay : GameComponent
 {
     /// CONST DATA
     const string kTitleStyle = "title";
-    const string kTinkStyle = "link";
+    const string kLinkStyle = "link";
     const string kContentStyle = "content";
     const string kButtonStyle = "button";
     const string kNewsURL = "http://game.example/news/";

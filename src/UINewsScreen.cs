@@ -14,7 +14,7 @@ public class UINewsScreen : BaseScreen
 	private const string	kLastModifiedKey	= "LAST-MODIFIED";
 	private const string	kOptLastNewsSeen	= "OptLastSeen";
 	private const string 	kTitleStyle			= "title";
-	private const string	kTinkStyle			= "link";
+	private const string	kLinkStyle			= "link";
 	private const string 	kContentStyle		= "content";
 	private const string 	kButtonStyle		= "button";
 

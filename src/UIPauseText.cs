@@ -11,7 +11,7 @@ public class UIPauseText : GameComponent
 	private LString m_pauseText = null;
 	private Rect r;
 	private GUIStyle style;
-	private GUIContent cntnt;
+	private GUIContent content;
 	
 	// Update is called once per frame
 	void Update ()
@@ -29,9 +29,9 @@ public class UIPauseText : GameComponent
 				}	
 				
 				style = m_skin.GetStyle(styleName);
-				cntnt = new GUIContent(m_pauseText);
+				content = new GUIContent(m_pauseText);
 				
-				float h = style.CalcHeight(cntnt, GetWidth());
+				float h = style.CalcHeight(content, GetWidth());
 				
 				r = new Rect(0,0,	GetWidth(), h);
 				r.x = (Screen.width - r.width) / 2.0f;
